@@ -3740,6 +3740,7 @@ namespace LabelExpert
                         if (be.Size.Width > maxw)
                         {
                             x = be.Location.X + be.Size.Width / 2;
+                            maxw = be.Size.Width;
                         }
                     }
                 }
@@ -3771,6 +3772,7 @@ namespace LabelExpert
                         if (be.Size.Height > maxh)
                         {
                             y = be.Location.Y + be.Size.Height / 2;
+                            maxh = be.Size.Height;
                         }
                     }
                 }

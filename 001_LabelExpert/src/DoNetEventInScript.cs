@@ -4,12 +4,11 @@ using System.Windows.Forms.Design;
 using System.Drawing.Printing;
 using System.Runtime.InteropServices;
 using System.Data;
-using garvedor;
+using Garvedor;
 using System.Web;
 using LabelExpert.Properties;
 using System.Management;
 using System.Security.Cryptography;
-using MSXML2;
 using System.Drawing.Drawing2D;
 
 namespace LabelExpert

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Web;
 using System.Data;
 using System.Drawing.Printing;
-using MSXML2;
 
 namespace LabelExpert
 {

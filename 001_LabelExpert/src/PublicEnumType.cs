@@ -7,7 +7,7 @@ using System.ComponentModel.Design;
 
 
 using LabelExpert.Properties;
-using garvedor;
+using Garvedor;
 
 namespace LabelExpert
 {

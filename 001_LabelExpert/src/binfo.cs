@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 
-using MSXML2;
 
 namespace LabelExpert
 {
