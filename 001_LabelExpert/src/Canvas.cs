@@ -77,6 +77,12 @@ namespace LabelExpert
         internal string m_fileName = null;
         internal string m_fileId = null;
         public string PrintName = "";
+        /// <summary>
+        /// Address and port of the label printer that takes printer commands (PrintOut with a
+        /// printer type).
+        /// </summary>
+        public string PrinterHost = "192.168.1.221";
+        public int PrinterPort = 9100;
         #endregion
         #region Graphics 类对象的定义
         internal Graphics m_graphics;
@@ -2325,8 +2331,8 @@ namespace LabelExpert
         {
             Socket socket = null;
 
-            int port = 9100;
-            string host = "192.168.1.221";
+            int port = PrinterPort;
+            string host = PrinterHost;
             IPAddress ip = IPAddress.Parse(host);
             IPEndPoint ipe = new IPEndPoint(ip, port);//把ip和端口转化为IPEndPoint实例
 
@@ -2359,15 +2365,15 @@ namespace LabelExpert
         {
             m_pi = pi;
 
-            Socket comm = null;
-
-            if (generator == null)
+            Socket comm = getSocket();
+            if (comm == null)
             {
-                generator = new LabelElementsCommandGenerator(printerType, this);
-                byte[] command = generator.getLabelInfoSet(m_pi.HOffset, m_pi.VOffset);
-
-                Thread.Sleep(100);
+                return;
             }
+
+            generator = new LabelElementsCommandGenerator(printerType, this);
+            comm.Send(generator.getLabelInfoSet(m_pi.HOffset, m_pi.VOffset));
+            Thread.Sleep(100);
 
             while (m_pi.currentPage * m_pi.RowsPerPage * m_pi.Columns < m_pi.Qty * m_pi.Copies)
             {
@@ -2386,9 +2392,8 @@ namespace LabelExpert
         /// <param name="comm">连接打印机的端口</param>
         private void print(string type, Socket comm)
         {
-            byte[] command = generator.getPrinterCommand();
+            comm.Send(generator.getPrinterCommand());
 
-            Console.WriteLine("print");
             //给已经打印后待删除的元素的数据绑定上相应的数据
             string[] strData = null;
             if (null != m_pi.DtData)
@@ -2682,36 +2687,7 @@ namespace LabelExpert
                                                          + i * m_pi.Columns + j) / m_pi.Copies]["task_data_id"].ToString() + ",");
                     }
 
-                    #region 打印标签元素
-                    for (int k = 0; k < m_doc.AllElements.Count; k++)
-                    {
-                        BaseElement be = m_doc.AllElements[k];
-
-                        optPT = getOffsetPoint(actulaLinesPerPage, actualPrintedCount, CP.LabelHeight, CP.LabelWidth,
-                               m_pi.rowsDistance, m_pi.colsDistance, m_pi.Columns, m_pi.RowsPerPage, g.DpiX);
-                        if (be.Visible || m_pi.isDemo)
-                        {
-                            PointF ptf = new PointF(m_pi.PageLocation.X, m_pi.PageLocation.Y);
-                            ptf.X = ptf.X + j * (m_pi.LabelMargin.Width + m_doc.Size.Width);
-                            ptf.Y = ptf.Y + i * (m_pi.LabelMargin.Height + m_doc.Size.Height);
-                            Size optSizef = convertPrinterSize(g.DpiX, new SizeF(ptf.X + m_printOffset.X, ptf.Y + m_printOffset.Y));
-
-                            if (be is Barcode1DElement)
-                            {
-                                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
-                                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixel;
-                            } else {
-                                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
-                                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                            }
-
-                            optPT = convertPrinterLocation(g.DpiX, optPT, be.Location);
-                            optSize = convertPrinterSize(g.DpiX, be.Size);
-                            be.OnPaint(g, optPT, optSize);
-                        }
-                    }
-                    #endregion
-                    //打印数据集绑定后的固定数据
+                    //先为标签元素绑定本行数据，再绘制
                     for (int k = 0; k < m_doc.AllElements.Count; k++)
                     {
                         BaseElement be = m_doc.AllElements[k];
@@ -2743,7 +2719,40 @@ namespace LabelExpert
                                 }
                             }
                         }
-                        else
+                    }
+                    #region 打印标签元素
+                    for (int k = 0; k < m_doc.AllElements.Count; k++)
+                    {
+                        BaseElement be = m_doc.AllElements[k];
+
+                        optPT = getOffsetPoint(actulaLinesPerPage, actualPrintedCount, CP.LabelHeight, CP.LabelWidth,
+                               m_pi.rowsDistance, m_pi.colsDistance, m_pi.Columns, m_pi.RowsPerPage, g.DpiX);
+                        if (be.Visible || m_pi.isDemo)
+                        {
+                            //页面起始位置（边距），标签网格偏移已在optPT中
+                            PointF ptf = new PointF(m_pi.PageLocation.X, m_pi.PageLocation.Y);
+                            Size optSizef = convertPrinterSize(g.DpiX, new SizeF(ptf.X + m_printOffset.X, ptf.Y + m_printOffset.Y));
+                            optPT.Offset(optSizef.Width, optSizef.Height);
+
+                            if (be is Barcode1DElement)
+                            {
+                                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+                                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixel;
+                            } else {
+                                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
+                                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+                            }
+
+                            optPT = convertPrinterLocation(g.DpiX, optPT, be.Location);
+                            optSize = convertPrinterSize(g.DpiX, be.Size);
+                            be.OnPaint(g, optPT, optSize);
+                        }
+                    }
+                    #endregion
+                    //没有数据集时，打印完成后元素序列变更
+                    for (int k = 0; k < m_doc.AllElements.Count; k++)
+                    {
+                        BaseElement be = m_doc.AllElements[k];
                         {
                             int iii = m_pi.currentPage * m_pi.RowsPerPage * m_pi.Columns + i * m_pi.Columns + j;
                             if (m_pi.DtData == null)
@@ -3037,6 +3046,16 @@ namespace LabelExpert
             this.Invalidate();
         }
 
+        /// <summary>
+        /// Rebuilds the references between sequences and compiles their scripts again after a rule
+        /// has changed, then repaints.
+        /// </summary>
+        public void Redraw()
+        {
+            this.InitSequenceReferences();
+            this.Invalidate();
+        }
+
         public XmlDocument GetXMLDocument()
         {
             XmlDocument xd = new XmlDocument();
@@ -3290,6 +3309,10 @@ namespace LabelExpert
                     return;
                 }
                 PrintName = pdialog.PrinterSettings.PrinterName;
+            }
+            else
+            {
+                pdialog.PrinterSettings.PrinterName = PrintName;
             }
 
             #region 设置打印分辨率

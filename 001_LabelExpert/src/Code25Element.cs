@@ -16,7 +16,7 @@ namespace LabelExpert
         /// Indexed by digit value 0-9. Entries are n/w patterns, unlike the start and stop strings,
         /// which are already binary.
         /// </summary>
-        private static string[] Code25MapTable = new string[] {
+        internal static string[] Code25MapTable = new string[] {
                 "nnnnwnwnnn", "wnnnnnnnwn", "nnwnnnnnwn", "wnwnnnnnnn", "nnnnwnnnwn",
                 "wnnnwnnnnn", "nnwnwnnnnn", "nnnnnnwnwn", "wnnnnnwnnn", "nnwnnnwnnn"
         };

@@ -10,6 +10,7 @@ using System.Xml;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using LabelExpert.Properties;
+using Res = LabelExpert.Properties.Resources;
 
 namespace LabelExpert
 {
@@ -1619,8 +1620,8 @@ namespace LabelExpert
                 DataFormats.Format format = DataFormats.GetFormat("LabelExpert Element Collection");
                 DataFormats.Format format1 = DataFormats.GetFormat("Bar Tender Format");
                 // Paste is offered for either this control's own element format or the imported
-                // program's format.
-                if (data.GetDataPresent(format.Name) || data.GetDataPresent(format1.Name))
+                // program's format. Mono's clipboard gives no data object while it is empty.
+                if (data != null && (data.GetDataPresent(format.Name) || data.GetDataPresent(format1.Name)))
                 {//可以支持邦定延用
                     btnPaste.Enabled = true;
                 }
@@ -1842,7 +1843,7 @@ namespace LabelExpert
             // are skipped.
             if (this.NewLabel != null)
             {
-                this.CreateLabel();
+                this.NewLabel();
             }
             else
             {

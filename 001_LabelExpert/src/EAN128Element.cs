@@ -947,9 +947,10 @@ namespace LabelExpert
             string deciPoint = dataIdentifier.Substring(3, 1);
             string left_value, allValue;
             Regex r0 = new Regex(@"[^0123456789.]");
-            // Only digits and dots are kept, and then '0' is trimmed from both ends. For example,
-            // "0012.50" becomes "12.5".
-            allValue = r0.Replace(value, "").Trim(new char[] { '0' });
+            // Only digits and dots are kept, leading zeros are trimmed, and trailing zeros only
+            // after a decimal point. For example, "0012.50" becomes "12.5" and "100" stays "100".
+            allValue = r0.Replace(value, "").TrimStart('0');
+            if (allValue.Contains(".")) allValue = allValue.TrimEnd('0');
 
             string[] sum2;
             string finalValue = "";
@@ -1079,7 +1080,7 @@ namespace LabelExpert
                 else if (sum2[1].Length >= 6 - sum2[0].Length) //增加小数位保留精度
                 {
                     string newPresion = (6 - sum2[0].Length).ToString(); //保留6位精度
-                    fullIdentifier = dataIdentifier.Replace("n", newPresion);
+                    dataIdentifier = dataIdentifier.Replace("n", newPresion);
                     return sum2[0] + sum2[1].Substring(0, 6 - sum2[0].Length);
                 }
                 else //99.999 保留3位精度

@@ -71,9 +71,10 @@ namespace LabelExpert
             set
             {
                 // Padding is applied before case conversion, so fill characters are re-cased as
-                // well. With MinLen 6, FillChar "0" and left mode, "42" becomes "000042". A
+                // well. With MinLen 6, FillChar "0" and left mode, "42" becomes "000042"; a value
+                // as long as MinLen or longer, or fill mode "" or "none", is left as it is. A
                 // multi-character fill is repeated whole and can overshoot MinLen.
-                if (m_minLen > 0 && m_minLen != value.Length && m_fillChar.Length > 0 && m_fillMode!= "")
+                if (m_minLen > 0 && m_minLen > value.Length && m_fillChar.Length > 0 && m_fillMode != "" && m_fillMode != "none")
                 {
                     int iFillLen = m_minLen - value.Length;
                     string sTemp = m_fillChar;
@@ -676,12 +677,11 @@ namespace LabelExpert
                     }
                     catch (Exception ex)
                     {
+                        r = false;
                     }
                     finally
                     {
                     }
-
-                    r = true;
 
                     if (!r && showMessage)
                     {
@@ -849,14 +849,16 @@ namespace LabelExpert
                         result = result.Remove(result.Length - 1, 1);
                         result = result.Insert(result.Length, m_ruleString[(index + m_increase) % m_ruleString.Length].ToString());
 
-                        // The carry walks leftward over the original value. A position holding the
-                        // last rule character resets to the first one and the carry moves on. Any
-                        // other position moves up exactly one step and the walk stops. If every
-                        // earlier position is at the top, all of them reset and the length stays
-                        // the same, so "99" becomes "00".
+                        // The carry is how many times the step passed the end of the rule, so
+                        // "19" stepped by 15 carries 2 and gives "34". Each carry walks leftward:
+                        // a position holding the last rule character resets to the first one and
+                        // the carry moves on. Any other position moves up exactly one step and the
+                        // walk stops. If every earlier position is at the top, all of them reset
+                        // and the length stays the same, so "99" becomes "00".
+                        for (int c = (index + m_increase) / m_ruleString.Length; c > 0; c--)
                         for (int i = m_initValue.Length - 2; i >= 0; i--)
                         {
-                            if (m_initValue[i] == m_ruleString[m_ruleString.Length - 1])
+                            if (result[i] == m_ruleString[m_ruleString.Length - 1])
                             {
                                 result = result.Remove(i, 1);
                                 result = result.Insert(i, m_ruleString[0].ToString());
@@ -875,8 +877,6 @@ namespace LabelExpert
                                 result = result.Remove(i, 1);
 
                                 // index here is the position of result[i] in the rule string.
-                                // Reading result at position i is the same as reading the original
-                                // value, because no earlier iteration changed this position.
                                 result = result.Insert(i, m_ruleString[index + 1].ToString());
 
                                 break;
@@ -892,18 +892,20 @@ namespace LabelExpert
                 else
                 {
                     // This is the descending mirror of the branch above. It wraps when the index
-                    // is smaller than the step, using rule[index - increase + length]. With rule
-                    // "0123456789" and increase 1, "130" becomes "129", and "00" becomes "99".
+                    // is smaller than the step, borrowing once for each time the step passes the
+                    // start of the rule. With rule "0123456789" and increase 1, "130" becomes
+                    // "129", and "00" becomes "99".
                     if (index < m_increase)
                     {
                         result = result.Remove(result.Length - 1, 1);
-                        result = result.Insert(result.Length, m_ruleString[index - m_increase + m_ruleString.Length].ToString());
+                        result = result.Insert(result.Length, m_ruleString[((index - m_increase) % m_ruleString.Length + m_ruleString.Length) % m_ruleString.Length].ToString());
 
+                        for (int c = (m_increase - index + m_ruleString.Length - 1) / m_ruleString.Length; c > 0; c--)
                         for (int i = m_initValue.Length - 2; i >= 0; i--)
                         {
                             // In descending order the borrow passes through positions holding the
                             // first rule character. Each of them becomes the last rule character.
-                            if (m_initValue[i] == m_ruleString[0])
+                            if (result[i] == m_ruleString[0])
                             {
                                 result = result.Remove(i, 1);
                                 result = result.Insert(i, m_ruleString[m_ruleString.Length - 1].ToString());

@@ -114,6 +114,7 @@ namespace LabelExpert
         {
             float moduleWidth = this._moduleWidth;
             float moduleHeight = this._moduleHeight;
+            this._dataToEncode = strContent;
             Bitmap bitmap = null;
             switch (this._currentCode)
             {

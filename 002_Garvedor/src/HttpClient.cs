@@ -7,7 +7,7 @@ namespace Garvedor
     /// WebClient that attaches the shared GS.cookieContainer, so every instance sends and receives
     /// the same session cookies.
     /// </summary>
-    class HttpClient : WebClient
+    public class HttpClient : WebClient
     {
 
         private CookieContainer cookieContainer;

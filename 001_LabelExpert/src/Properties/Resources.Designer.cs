@@ -75,6 +75,14 @@ namespace LabelExpert.Properties
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        internal static System.Drawing.Bitmap img_example
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("img_example", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
         internal static System.Drawing.Bitmap Unknown
         {
             get

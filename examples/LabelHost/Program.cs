@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using LabelExpert;
+
+namespace LabelHost
+{
+    /// <summary>
+    /// The host's part: creates the controls in a window, as the page or program that hosts them
+    /// would.
+    ///   (no argument)                      the Designer with its template and icon trees
+    ///   canvas FILE                        a Canvas showing FILE's label XML
+    ///   print URL LABEL USER               a PrintCtl after Init(URL, LABEL, USER)
+    ///   ajax URL PROCESSTYPE ACTIONTYPE [key=value ...]   Garvedor's Ajax.send, printed
+    /// </summary>
+    static class Program
+    {
+        [STAThread]
+        static int Main(string[] args)
+        {
+            string mode = args.Length > 0 ? args[0] : "";
+            if (mode == "ajax")
+            {
+                Garvedor.Ajax ajax = new Garvedor.Ajax(args[1]);
+                for (int i = 4; i < args.Length; i++)
+                {
+                    string[] pair = args[i].Split(new[] { '=' }, 2);
+                    ajax.addPara(pair[0], pair[1]);
+                }
+                bool ok = ajax.send(args[2], args[3]);
+                Console.WriteLine("OK: " + ok);
+                Console.WriteLine("ErrMessage: " + ajax.ErrMessage);
+                foreach (var item in ajax.dicReturn)
+                {
+                    Garvedor.XDataTable table = item.Value as Garvedor.XDataTable;
+                    Console.WriteLine(item.Key + ": " + (table == null ? item.Value : table.Rows.Count + " rows"));
+                }
+                return ok ? 0 : 1;
+            }
+
+            Form form = new Form { Text = "LabelHost", Width = 1100, Height = 750 };
+            if (mode == "canvas")
+            {
+                Canvas canvas = new Canvas { Dock = DockStyle.Fill };
+                form.Controls.Add(canvas);
+                canvas.OpenXML(File.ReadAllText(args[1]));
+                canvas.ZoomToFit();
+            }
+            else if (mode == "print")
+            {
+                PrintCtl printCtl = new PrintCtl { Dock = DockStyle.Fill };
+                form.Controls.Add(printCtl);
+                printCtl.Init(args[1], args[2], args[3]);
+            }
+            else
+            {
+                Designer designer = new Designer { Dock = DockStyle.Fill };
+                form.Controls.Add(designer);
+                designer.LoadLeftData();
+                // Designer_Load hides the side panel; the host shows it once the window is up.
+                form.Shown += (s, e) => ((SplitContainer)designer.Controls.Find("splitMain", true)[0]).Panel1Collapsed = false;
+            }
+            Application.Run(form);
+            return 0;
+        }
+    }
+}
