@@ -98,6 +98,34 @@ namespace LabelExpert.Tests
             }
         }
 
+        /// <summary>
+        /// Answers each modal dialog that opens while the returned timer runs, as a user would:
+        /// answer gets the dialog and closes it. Dispose the timer to stop.
+        /// </summary>
+        public static System.Windows.Forms.Timer Answer(Action<Form> answer)
+        {
+            HashSet<Form> seen = new HashSet<Form>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (f.Modal && f.Visible && seen.Add(f))
+                        answer(f);
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Closes every message box that opens and keeps the dialogs' type names.
+        /// </summary>
+        public static System.Windows.Forms.Timer CloseMessages(List<string> shown)
+        {
+            return Answer(f => { shown.Add(f.GetType().Name); f.DialogResult = DialogResult.OK; f.Close(); });
+        }
+
         public static string PdfFolder
         {
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"); }
