@@ -47,9 +47,9 @@ namespace LabelExpert.Tests
         /// <summary>
         /// Clicks the Designer's toolbar item of that name, also inside its drop-downs.
         /// </summary>
-        public static void Click(Designer designer, string itemName)
+        public static void Click(Control control, string itemName)
         {
-            ToolStripItem item = AllControls(designer).OfType<ToolStrip>().SelectMany(s => Items(s.Items)).First(i => i.Name == itemName);
+            ToolStripItem item = AllControls(control).OfType<ToolStrip>().SelectMany(s => Items(s.Items)).First(i => i.Name == itemName);
             item.PerformClick();
             Application.DoEvents();
         }
@@ -110,7 +110,7 @@ namespace LabelExpert.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    if (f.Modal && f.Visible && seen.Add(f))
+                    if (!f.IsDisposed && f.Modal && f.Visible && seen.Add(f))
                         answer(f);
                 }
             };
@@ -123,7 +123,32 @@ namespace LabelExpert.Tests
         /// </summary>
         public static System.Windows.Forms.Timer CloseMessages(List<string> shown)
         {
-            return Answer(f => { shown.Add(f.GetType().Name); f.DialogResult = DialogResult.OK; f.Close(); });
+            return Answer(f => { shown.Add(f.GetType().Name); Close(f, DialogResult.OK); });
+        }
+
+        /// <summary>
+        /// Ends a modal dialog with that result; the posted call wakes its message loop.
+        /// </summary>
+        public static void Close(Form dialog, DialogResult result)
+        {
+            dialog.DialogResult = result;
+            dialog.BeginInvoke(new System.Action(() => { }));
+        }
+
+        public static int FreePort()
+        {
+            System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        public static string TempFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            return folder;
         }
 
         public static string PdfFolder

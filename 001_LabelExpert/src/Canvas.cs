@@ -488,6 +488,11 @@ namespace LabelExpert
         public void ZoomToFit()
         {
             SizeF size = m_doc.Size;
+            //没有标签（大小为0）时无法缩放，否则下面的循环不会结束
+            if (size.Width <= 0 || size.Height <= 0)
+            {
+                return;
+            }
             SizeF sizepixel = convertSize(size);
             float zoom = 0.05F;
             while (true)
