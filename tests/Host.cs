@@ -131,6 +131,9 @@ namespace LabelExpert.Tests
         /// </summary>
         public static void Close(Form dialog, DialogResult result)
         {
+            Button accept = dialog.AcceptButton as Button;
+            if (accept != null && accept.DialogResult == result)
+                accept.PerformClick();
             dialog.DialogResult = result;
             dialog.BeginInvoke(new System.Action(() => { }));
         }

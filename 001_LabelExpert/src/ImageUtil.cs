@@ -16,7 +16,7 @@ namespace LabelExpert
         /// </summary>
         static int[] getWidthAndHeight(Font f, string text, double dpi, StringFormat sf)
         {
-            Bitmap bm = new Bitmap(10, 10, PixelFormat.Format48bppRgb);
+            Bitmap bm = new Bitmap(10, 10, PixelFormat.Format24bppRgb);
             bm.SetResolution((float)dpi, (float)dpi);
             Graphics gr = Graphics.FromImage(bm);
             gr.Clear(Color.Red);

@@ -73,7 +73,9 @@ namespace LabelExpert
             }
             else
             {
-                Bitmap image = new Bitmap(Math.Max(1, (int)Math.Ceiling(be.Size.Width * dotsPerMM)), Math.Max(1, (int)Math.Ceiling(be.Size.Height * dotsPerMM)));
+                // A line has no height of its own: its bitmap is as high as the line is thick.
+                SizeF size = new SizeF(Math.Max(be.Size.Width, (float)minSize), Math.Max(be.Size.Height, be.BorderLineWidth));
+                Bitmap image = new Bitmap((int)Math.Ceiling(size.Width * dotsPerMM), (int)Math.Ceiling(size.Height * dotsPerMM));
                 image.SetResolution((float)dpi, (float)dpi);
                 using (Graphics g = Graphics.FromImage(image))
                 {
@@ -83,7 +85,7 @@ namespace LabelExpert
                     be.OnPaint(g, new PointF(0, 0), new SizeF(image.Width, image.Height));
                     be.m_rotation = rotation;
                 }
-                ImageUtil.convertImage(be.Size, image, dpi, bmp);
+                ImageUtil.convertImage(size, image, dpi, bmp);
                 image.Dispose();
             }
             return bmp;

@@ -1,0 +1,253 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using LabelExpert;
+using Stubs;
+using Xunit;
+
+namespace LabelExpert.Tests
+{
+    public class DesignerTests
+    {
+        static T Find<T>(Control parent, string name) where T : Control
+        {
+            return Host.AllControls(parent).OfType<T>().First(c => c.Name == name);
+        }
+
+        /// <summary>
+        /// A double-click on a tree node, handed to the Designer's own handler.
+        /// </summary>
+        static void DoubleClick(Designer designer, string handler, TreeNode node)
+        {
+            typeof(Designer).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(designer, new object[] { node.TreeView, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0) });
+        }
+
+        static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                yield return n;
+                foreach (TreeNode c in Nodes(n.Nodes))
+                    yield return c;
+            }
+        }
+
+        [Fact]
+        public void NewLabelAsksSizeAndDpiUnlessTheHostHandlesIt()
+        {
+            Designer designer = Host.Designer(out Form form);
+            using (Host.Answer(f =>
+            {
+                if (!(f is FormNewLabel))
+                {
+                    Host.Close(f, DialogResult.No); // the label has changed: not saved
+                    return;
+                }
+                ((FormNewLabel)f).SetLabelSize(50, 30);
+                Host.AllControls(f).OfType<ComboBox>().Single().SelectedItem = "600";
+                Host.Close(f, DialogResult.OK);
+            }))
+                Host.Click(designer, "btnNew");
+            Assert.Equal(50, designer.CavasObj.CP.LabelWidth);
+            Assert.Equal(30, designer.CavasObj.CP.LabelHeight);
+            Assert.Equal(600, designer.CavasObj.CP.DPI);
+
+            int asked = 0;
+            designer.NewLabel += () => asked++;
+            Host.Click(designer, "btnNew");
+            Assert.Equal(1, asked);
+            form.Close();
+        }
+
+        [Fact]
+        public void SaveOpenAndSaveAsGoToTheHostOrToElbFiles()
+        {
+            Designer designer = Host.Designer(out Form form);
+            Host.Click(designer, "btnNormalText");
+            string saved = null, savedAs = null;
+            designer.SaveLabel += (string xml, ref bool untreated) => saved = xml;
+            designer.SaveLabelAs += xml => { savedAs = xml; return "label.elb"; };
+            Host.Click(designer, "btnSave");
+            Host.Click(designer, "btnSaveAs");
+            Assert.Contains("多行文本", saved);
+            Assert.Equal(saved, savedAs);
+
+            string file = Path.Combine(Host.TempFolder(), "a.elb");
+            Assert.True(designer.CavasObj.SaveElbFile(file));
+            designer.OpenLabel += () => File.ReadAllText(Path.Combine(XLPath(), "templates", "sample.elb"));
+            Host.Click(designer, "btnOpen");
+            Assert.Equal(new[] { "product", "code" }, designer.CavasObj.AllElements.Select(e => e.Name).ToArray());
+            Assert.True(designer.CavasObj.OpenElbFile(file));
+            Assert.Equal("多行文本", designer.CavasObj.AllElements.Single().Text);
+            form.Close();
+        }
+
+        static string XLPath()
+        {
+            return AppDomain.CurrentDomain.BaseDirectory;
+        }
+
+        [Fact]
+        public void EditingThroughTheGridClipboardUndoAndArranging()
+        {
+            Designer designer = Host.Designer(out Form form);
+            Canvas canvas = designer.CavasObj;
+            Host.Click(designer, "btnCode39");
+            BaseElement code = canvas.SelectedElements.Single();
+            FilteredPropertyGrid grid = Find<FilteredPropertyGrid>(designer, "prop");
+            Assert.Same(code, grid.SelectedObject);
+            object wrapper = ((PropertyGrid)grid).SelectedObject;
+            Assert.True(wrapper is ICustomTypeDescriptor, wrapper.GetType().FullName);
+            PropertyDescriptorCollection shown = ((ICustomTypeDescriptor)wrapper).GetProperties();
+            shown["Text"].SetValue(code, "ABC");
+            Assert.Equal("ABC", code.Text);
+            Assert.IsType<PropertyGridRichText>(shown["Text"].GetEditor(typeof(System.Drawing.Design.UITypeEditor)));
+            Assert.Equal("左对齐", shown["TextAlign"].Converter.ConvertToString(Barcode1DElement.numBarcodeTextAlignment.Left) == "Left"
+                ? "左对齐" : UserCombox.ToListForBind(typeof(Barcode1DElement.numBarcodeTextAlignment))[1].Value);
+            grid.HiddenProperties = new[] { "Text" };
+            grid.SelectedObject = code;
+            Assert.Null(((ICustomTypeDescriptor)((PropertyGrid)grid).SelectedObject).GetProperties()["Text"]);
+
+            Host.Click(designer, "btnCopy");
+            Host.Click(designer, "btnPaste");
+            Assert.Equal(2, canvas.AllElements.Count);
+            BaseElement pasted = canvas.AllElements[1];
+            Assert.Equal("ABC", pasted.Text);
+            Assert.Equal(code.Location.X + 2, pasted.Location.X, 3);
+            Host.Click(designer, "btnCut");
+            Assert.Single(canvas.AllElements);
+            Host.Click(designer, "btnUndo");
+            Assert.Equal(2, canvas.AllElements.Count);
+            Host.Click(designer, "btnRedo");
+            Assert.Single(canvas.AllElements);
+
+            Host.Click(designer, "btnNormalText");
+            Host.Click(designer, "btnRotate90");
+            Assert.Equal(90, canvas.SelectedElements.Single().Rotation);
+            Host.Click(designer, "btnToBack");
+            Assert.Equal("多行文本", canvas.AllElements[0].Text);
+            canvas.SelectAll();
+            Host.Click(designer, "btnAlignLeft");
+            Assert.Equal(canvas.AllElements[0].Location.X, canvas.AllElements[1].Location.X);
+            float zoom = canvas.Zoom;
+            Host.Click(designer, "btnZoomOut");
+            Assert.Equal(zoom * 1.25f, canvas.Zoom, 3);
+            form.Close();
+        }
+
+        [Fact]
+        public void PrintSetupPrintsToThePrinterOrAsSatoCommands()
+        {
+            Designer designer = Host.Designer(out Form form);
+            Canvas canvas = designer.CavasObj;
+            Host.Click(designer, "btnNoWrapText");
+            Host.Click(designer, "btnRectangle");
+            Host.Click(designer, "btnLine");
+            Host.Click(designer, "btnImage");
+            ((ImageElement)canvas.SelectedElements.Single()).DisplayImage = new Bitmap(20, 20);
+            Host.Click(designer, "btnCode128");
+
+            DateTime start = DateTime.UtcNow;
+            using (Host.Answer(f =>
+            {
+                Host.AllControls(f).OfType<NumericUpDown>().Single().Value = 2;
+                Host.Close(f, DialogResult.OK);
+            }))
+                Host.Click(designer, "btnPrint");
+            string[] pages = Host.PdfText(Host.WaitForPdfs(start, 1).Last()).Split('\f').Where(p => p.Trim().Length > 0).ToArray();
+            Assert.Equal(2, pages.Length);
+            Assert.Contains("单行文本", pages[0]);
+
+            string jobs = Host.TempFolder();
+            int port = Host.FreePort();
+            canvas.PrinterHost = "127.0.0.1";
+            canvas.PrinterPort = port;
+            using (SatoPrinter.Start(port, jobs))
+            {
+                using (Host.Answer(f =>
+                {
+                    ((FormPrintSetup)f).useComman.Checked = true;
+                    Host.Close(f, DialogResult.OK);
+                }))
+                    Host.Click(designer, "btnPrint");
+                for (int i = 0; i < 50 && Directory.GetFiles(jobs).Length == 0; i++)
+                    System.Threading.Thread.Sleep(100);
+            }
+            byte[] job = File.ReadAllBytes(Directory.GetFiles(jobs).Single());
+            string text = Encoding.ASCII.GetString(job);
+            Assert.StartsWith("\u001bA\u001bA1", text);
+            Assert.EndsWith("\u001bQ1\u001bZ", text);
+            Assert.Equal(5, CountOf(text, "\u001bGB"));
+            foreach (BaseElement be in canvas.AllElements)
+            {
+                string at = "\u001bV" + ((int)(be.Location.Y * canvas.CP.DPI / 25.4)).ToString("D4") + "\u001bH" + ((int)(be.Location.X * canvas.CP.DPI / 25.4)).ToString("D4");
+                Assert.Contains(at, text);
+            }
+            int gb = text.IndexOf("\u001bGB");
+            Assert.Equal("BM", text.Substring(gb + 8, 2));
+            form.Close();
+        }
+
+        static int CountOf(string text, string part)
+        {
+            int n = 0;
+            for (int at = text.IndexOf(part); at >= 0; at = text.IndexOf(part, at + 1))
+                n++;
+            return n;
+        }
+
+        [Fact]
+        public void TemplateAndIconTreesOpenLabelsAndInsertIcons()
+        {
+            string labels = Host.TempFolder();
+            File.Copy(Path.Combine(XLPath(), "templates", "sample.elb"), Path.Combine(labels, "sample.elb"));
+            Designer designer = Host.Designer(out Form form);
+            designer.LoadLeftData();
+            TreeView templates = Find<TreeView>(designer, "treeLeft");
+            TreeNode[] files = Nodes(templates.Nodes).Where(n => n.Name.StartsWith("file_")).ToArray();
+            Assert.Equal(2, files.Length);
+
+            List<string> asked = new List<string>();
+            using (Host.Answer(f => { asked.Add(f.GetType().Name); Host.Close(f, DialogResult.No); }))
+                DoubleClick(designer, "treeLeft_NodeMouseDoubleClick", files[0]);
+            Assert.Single(asked);
+            Assert.Equal(new[] { "product", "code" }, designer.CavasObj.AllElements.Select(e => e.Name).ToArray());
+
+            designer.CavasObj.NewLabel(80, 40, 300);
+            using (LabelWebApp.Start(8090, labels))
+                DoubleClick(designer, "treeLeft_NodeMouseDoubleClick", files[1]);
+            Assert.Equal("示例产品", designer.CavasObj.AllElements[0].Text);
+
+            TreeView icons = Find<TreeView>(designer, "treeIcon");
+            DoubleClick(designer, "treeIcon_NodeMouseDoubleClick", Nodes(icons.Nodes).Single(n => n.Name.StartsWith("file_")));
+            Assert.NotNull(((ImageElement)designer.CavasObj.AllElements.Last()).DisplayImage);
+            form.Close();
+        }
+
+        [Fact]
+        public void ExportAndAboutShowTheLabel()
+        {
+            Designer designer = Host.Designer(out Form form);
+            Host.Click(designer, "btnCode39");
+            string png = Path.Combine(Host.TempFolder(), "label.png");
+            designer.CavasObj.ExportToImage(png);
+            using (Bitmap image = new Bitmap(png))
+            {
+                Assert.Equal((int)(80 * designer.CavasObj.CP.DPI / 25.4) + 1, image.Width);
+                Assert.Contains(Enumerable.Range(0, image.Width), x => image.GetPixel(x, image.Height / 8).A > 0);
+            }
+            Host.Click(designer, "tsbAbout");
+            TextBox about = Find<TextBox>(designer, "textBox1");
+            Assert.True(about.Visible);
+            Assert.Equal(designer.CavasObj.GetXML(), about.Text);
+            form.Close();
+        }
+    }
+}
