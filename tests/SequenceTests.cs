@@ -53,6 +53,22 @@ namespace LabelExpert.Tests
         }
 
         [Fact]
+        public void AScriptPartIsCompiledAndGivesTheNextValue()
+        {
+            Canvas canvas = Host.Canvas(out Form form);
+            NormalTextElement te = Element(canvas, be =>
+            {
+                Sequence s = Part(be, "s", "A", Sequence.DataSourceType.Script, true, 1, "");
+                s.CSharpScript = "return p1 + \"B\";";
+                return s;
+            });
+            canvas.Redraw();
+            canvas.ToNextValues();
+            Assert.Equal("AB", te.Text);
+            form.Close();
+        }
+
+        [Fact]
         public void FillPadsOnlyShortValuesAndOnlyInAFillMode()
         {
             Canvas canvas = Host.Canvas(out Form form);

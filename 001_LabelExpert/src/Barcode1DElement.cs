@@ -485,6 +485,9 @@ namespace LabelExpert
                 // in dots.
                 m_barHeight = bitmap.Height / m_dpi * 25.4f;
                 bitmap.SetResolution(m_dpi, m_dpi);
+                // The bitmap's size on the device; libgdiplus draws a bitmap given only a point
+                // one device pixel per bitmap pixel, whatever its resolution.
+                SizeF barcodeSize = new SizeF(bitmap.Width * g.DpiX / m_dpi, bitmap.Height * g.DpiY / m_dpi);
 
                 Graphics g2 = Graphics.FromImage(bitmap);
                 int h1 = 0;
@@ -518,7 +521,7 @@ namespace LabelExpert
                     // Shifts the bars right by the 10-module space kept free for the leading
                     // digit.
                     int mystringX = (int)(10 * m_rate * g.DpiX / m_dpi);
-                    g.DrawImage(bitmap, new PointF(r.X + mystringX, r.Y));
+                    g.DrawImage(bitmap, new RectangleF(new PointF(r.X + mystringX, r.Y), barcodeSize));
                 }
                 else
                 {
@@ -586,18 +589,18 @@ namespace LabelExpert
                             sf.LineAlignment = StringAlignment.Near;
                             g.DrawString(m_display_text, m_font, Brushes.Black,
                                 new RectangleF(rf.X, rf.Y, (float)t.Length * m_rate * g.DpiX / m_dpi - leftMargin, rf.Height), sf);
-                            g.DrawImage(bitmap, new PointF(r.X, r.Y + fsize.Height));
+                            g.DrawImage(bitmap, new RectangleF(new PointF(r.X, r.Y + fsize.Height), barcodeSize));
                         }
                         else
                         {
-                            g.DrawImage(bitmap, new PointF(r.X, r.Y));
+                            g.DrawImage(bitmap, new RectangleF(new PointF(r.X, r.Y), barcodeSize));
                             g.DrawString(m_display_text, m_font, Brushes.Black,
                                 new RectangleF(rf.X, rf.Y, (float)t.Length * m_rate * g.DpiX / m_dpi - leftMargin, rf.Height), sf);
                         }
                     }
                 }
                 else
-                    g.DrawImage(bitmap, new PointF(r.X, r.Y));
+                    g.DrawImage(bitmap, new RectangleF(new PointF(r.X, r.Y), barcodeSize));
                 #endregion
                 //画完后释放本地资源
                 g2.Dispose();

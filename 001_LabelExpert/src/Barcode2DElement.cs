@@ -78,7 +78,9 @@ namespace LabelExpert
                 System.Drawing.Bitmap bg = this.m_utility.GetCode(m_dpi,Text);
                 if (bg != null)
                 {
-                    g.DrawImage(bg, rect.X, rect.Y);
+                    // Sized from the symbol's resolution: libgdiplus draws a bitmap given only a
+                    // point one device pixel per bitmap pixel.
+                    g.DrawImage(bg, rect.X, rect.Y, bg.Width * g.DpiX / bg.HorizontalResolution, bg.Height * g.DpiY / bg.VerticalResolution);
                 }
             }
             catch
