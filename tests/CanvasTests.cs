@@ -90,6 +90,47 @@ namespace LabelExpert.Tests
             form.Close();
         }
 
+        static int LeftmostInk(Bitmap page)
+        {
+            for (int x = 0; x < page.Width; x++)
+                for (int y = 0; y < page.Height; y++)
+                    if (page.GetPixel(x, y).GetBrightness() < 0.5f)
+                        return x;
+            return -1;
+        }
+
+        [Fact]
+        public void MarginsMoveThePrintAndStopPrintEndsTheJob()
+        {
+            Canvas canvas = Host.Canvas(out Form form);
+            NormalTextElement a = Text(canvas, "TEMPLATE", 2, 60);
+            a.BorderLine = true;
+            canvas.SetPrinterName("PDF");
+            string fields = XLTable(new[] { "pe_sequence", "le_name" }, new[] { "1", a.Name });
+            string data = XLTable(new[] { "task_data_id", "td_f1" }, new[] { "11", "ROWONE" }, new[] { "12", "ROWTWO" });
+            int pages = 0;
+            canvas.PagePrinted += (page, ids, demo) => { pages++; canvas.StopPrint(); };
+
+            DateTime start = DateTime.UtcNow;
+            canvas.PrintOutDataTable(1, 1, 0, 0, 80, 40, fields, data, false, 1);
+            string plain = Host.WaitForPdfs(start, 1).Last();
+            start = DateTime.UtcNow;
+            canvas.PrintOutDataTable(1, 1, 10, 0, 80, 40, fields, data, false, 1);
+            string moved = Host.WaitForPdfs(start, 1).Last();
+
+            Assert.Equal(2, pages);
+            Assert.Single(Host.PdfText(moved).Split('\f').Where(p => p.Trim().Length > 0));
+            int shift;
+            using (Bitmap p0 = Host.PdfPage(plain))
+            using (Bitmap p1 = Host.PdfPage(moved))
+                shift = LeftmostInk(p1) - LeftmostInk(p0);
+            Assert.InRange(shift, 26, 31); // 10 mm at 72 dpi is 28 points
+
+            canvas.PreviewByDataTable(1, 1, 0, 0, 80, 40, fields, XLTable(new[] { "task_data_id", "td_f1" }, new[] { "13", "PREVIEWED" }), true);
+            Assert.Equal("PREVIEWED", a.Text);
+            form.Close();
+        }
+
         [Fact]
         public void PrintByXDataTableSetsEachRowExactlyOrThroughSharedValues()
         {

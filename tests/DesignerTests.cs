@@ -143,6 +143,57 @@ namespace LabelExpert.Tests
         }
 
         [Fact]
+        public void TheRuleEditorChangesAPartOfTheElementsRule()
+        {
+            Designer designer = Host.Designer(out Form form);
+            Host.Click(designer, "btnNormalText");
+            BaseElement be = designer.CavasObj.SelectedElements.Single();
+            PropertyGrid grid = Find<FilteredPropertyGrid>(designer, "prop");
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null)
+                root = root.Parent;
+            GridItem rule = GridItems(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == "SNRule");
+            var editor = (System.Drawing.Design.UITypeEditor)rule.PropertyDescriptor.GetEditor(typeof(System.Drawing.Design.UITypeEditor));
+
+            List<string> seen = new List<string>();
+            using (Host.Answer(f =>
+            {
+                seen.Add(f.GetType().Name);
+                if (f is FormRule)
+                {
+                    ListBox parts = Host.AllControls(f).OfType<ListBox>().Single();
+                    f.BeginInvoke(new System.Action(() =>
+                    {
+                        parts.SelectedIndex = 0;
+                        Host.AllControls(f).OfType<Button>().First(b => b.Text == "修改").PerformClick();
+                    }));
+                }
+                else
+                {
+                    Find<TextBox>(f, "txtInitValue").Text = "LOT42";
+                    Find<Button>(f, "btnOK").PerformClick();
+                    Form ruleForm = Application.OpenForms.OfType<FormRule>().Single();
+                    ruleForm.BeginInvoke(new System.Action(() => Host.Close(ruleForm, DialogResult.OK)));
+                }
+            }))
+                editor.EditValue((ITypeDescriptorContext)rule, null, be.SNRule);
+            Assert.Equal("FormRule,FormRulerDetail", string.Join(",", seen));
+            Assert.Equal("LOT42", be.Text);
+            Assert.Contains("<init_value>LOT42</init_value>", be.SNRule);
+            form.Close();
+        }
+
+        static IEnumerable<GridItem> GridItems(GridItem parent)
+        {
+            foreach (GridItem item in parent.GridItems)
+            {
+                yield return item;
+                foreach (GridItem child in GridItems(item))
+                    yield return child;
+            }
+        }
+
+        [Fact]
         public void PrintSetupPrintsToThePrinterOrAsSatoCommands()
         {
             Designer designer = Host.Designer(out Form form);

@@ -48,6 +48,10 @@ namespace LabelExpert.Tests
                     decoded[be.GetType().Name] = Host.DecodeSelected(canvas);
             }
             Assert.Equal(Inserts.Length, canvas.AllElements.Count);
+            canvas.SetPrinterName("PDF");
+            DateTime start = DateTime.UtcNow;
+            canvas.PrintOut();
+            Assert.Contains("多行文本", Host.PdfText(Host.WaitForPdfs(start, 1).Last()));
 
             Assert.Equal("12345678", decoded["Code39Element"]);
             Assert.Equal("12345678", decoded["Code39FullAsciiElement"]);

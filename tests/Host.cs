@@ -180,6 +180,16 @@ namespace LabelExpert.Tests
             throw new TimeoutException("no PDF from the CUPS PDF printer");
         }
 
+        /// <summary>
+        /// The first page rendered at 72 dpi (one pixel a point).
+        /// </summary>
+        public static Bitmap PdfPage(string pdf)
+        {
+            string prefix = Path.Combine(TempFolder(), "page");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftoppm", "-r 72 -f 1 -l 1 -png \"" + pdf + "\" \"" + prefix + "\"") { UseShellExecute = false }).WaitForExit();
+            return new Bitmap(Directory.GetFiles(Path.GetDirectoryName(prefix), "page*.png").Single());
+        }
+
         public static string PdfText(string pdf)
         {
             var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });

@@ -292,7 +292,7 @@ namespace LabelExpert
 		
 		private void InitValue()
 		{
-			cboValueType.SelectedValue = (int)m_seq.DST;
+			cboValueType.SelectedValue = ((int)m_seq.DST).ToString();
 			if (m_seq.Asc) 
 			{
 				rdoIncrease.Checked = true;
