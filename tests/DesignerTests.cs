@@ -109,8 +109,9 @@ namespace LabelExpert.Tests
             shown["Text"].SetValue(code, "ABC");
             Assert.Equal("ABC", code.Text);
             Assert.IsType<PropertyGridRichText>(shown["Text"].GetEditor(typeof(System.Drawing.Design.UITypeEditor)));
-            Assert.Equal("左对齐", shown["TextAlign"].Converter.ConvertToString(Barcode1DElement.numBarcodeTextAlignment.Left) == "Left"
-                ? "左对齐" : UserCombox.ToListForBind(typeof(Barcode1DElement.numBarcodeTextAlignment))[1].Value);
+            Assert.IsType<EnumTypeEditor>(shown["TextAlign"].GetEditor(typeof(System.Drawing.Design.UITypeEditor)));
+            Assert.Equal(new[] { "居中对齐", "左对齐", "右对齐", "自定义" },
+                UserCombox.ToListForBind(typeof(Barcode1DElement.numBarcodeTextAlignment)).Select(v => v.Value).ToArray());
             grid.HiddenProperties = new[] { "Text" };
             grid.SelectedObject = code;
             Assert.Null(((ICustomTypeDescriptor)((PropertyGrid)grid).SelectedObject).GetProperties()["Text"]);

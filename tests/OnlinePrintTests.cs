@@ -89,7 +89,6 @@ namespace LabelExpert.Tests
             ctl.SetVariable(1, "product", "APPLE");
             File.Delete(Path.Combine(folder, "L1.elb"));
             List<string> shown = new List<string>();
-            DateTime start = DateTime.UtcNow;
             using (Host.CloseMessages(shown))
                 ctl.PrintOut();
             Assert.Single(shown);
@@ -127,6 +126,29 @@ namespace LabelExpert.Tests
             Assert.False(failing.send("cn.com.welvivel.label.OnlinePrint", "nothing"));
             Assert.Equal("未知的操作\nnothing\n", failing.ErrMessage);
             Assert.Empty(failing.dicReturn);
+        }
+
+        [Fact]
+        public void AjaxShowsTheNotLoggedInNoticeWithoutAnErrorMessage()
+        {
+            int port = Host.FreePort();
+            System.Net.HttpListener server = new System.Net.HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            server.BeginGetContext(r =>
+            {
+                System.Net.HttpListenerContext c = server.EndGetContext(r);
+                byte[] reply = System.Text.Encoding.UTF8.GetBytes("notLogin");
+                c.Response.OutputStream.Write(reply, 0, reply.Length);
+                c.Response.Close();
+            }, null);
+            List<string> shown = new List<string>();
+            Ajax ajax = new Ajax("http://127.0.0.1:" + port + "/label.do");
+            using (Host.CloseMessages(shown))
+                Assert.False(ajax.send("cn.com.welvivel.label.OnlinePrint", "getPrintLog"));
+            server.Close();
+            Assert.Single(shown);
+            Assert.Equal("", ajax.ErrMessage);
         }
     }
 }
