@@ -73,5 +73,21 @@ namespace LabelExpert.Tests
             form2.Close();
             form.Close();
         }
+
+        [Fact]
+        public void Ean128WeightsCarryTheirDecimalCountInTheDataAi()
+        {
+            Form form;
+            Designer designer = Host.Designer(out form);
+            Canvas canvas = designer.CavasObj;
+            Host.Click(designer, "btnEAN128");
+            BaseElement weight = canvas.SelectedElements.Single();
+            weight.FormatString = "(310n)";
+            weight.Text = "12.5678";
+            Assert.Contains("3104125678", Host.DecodeSelected(canvas));
+            weight.Text = "100";
+            Assert.Contains("3100000100", Host.DecodeSelected(canvas));
+            form.Close();
+        }
     }
 }
