@@ -57,6 +57,8 @@ namespace LabelHost
                 Designer designer = new Designer { Dock = DockStyle.Fill };
                 form.Controls.Add(designer);
                 designer.LoadLeftData();
+                // Printer commands go to the SATO printer stand-in on this machine (port 9100).
+                designer.CavasObj.PrinterHost = "127.0.0.1";
                 // Designer_Load hides the side panel; the host shows it once the window is up.
                 form.Shown += (s, e) => ((SplitContainer)designer.Controls.Find("splitMain", true)[0]).Panel1Collapsed = false;
             }
