@@ -185,6 +185,11 @@ namespace LabelExpert.Tests
             canvas.Redo();
             Assert.Equal(new[] { "ONE", "TWO" }, canvas.AllElements.Select(e => e.Text).ToArray());
             Assert.False(canvas.CanRedo);
+
+            // A new label starts a new history: nothing of the last label comes back.
+            canvas.NewLabel(50, 30, 300);
+            Text(canvas, "NEW", 2, 30);
+            Assert.False(canvas.CanUndo);
             form.Close();
         }
 

@@ -3436,6 +3436,7 @@ namespace LabelExpert
             m_doc.Size = new System.Drawing.SizeF(width, height);
             m_doc.DPI = dpi;
             m_fileName = null;
+            undo.ReInit();
         }
         #endregion
 
@@ -3481,6 +3482,7 @@ namespace LabelExpert
             xd.XmlResolver = null;
             typeClass = null;
             xd.Load(fileName);
+            undo.ReInit();
             m_fileName = fileName;
             flag = LoadXMLDocument(xd);
             if (!flag)
