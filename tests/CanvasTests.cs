@@ -172,6 +172,20 @@ namespace LabelExpert.Tests
         }
 
         [Fact]
+        public void TheSampleLabelPrintsItsTextAndTheBarcodeDigits()
+        {
+            Canvas canvas = Host.Canvas(out Form form);
+            canvas.OpenXML(System.IO.File.ReadAllText(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates", "sample.elb")));
+            canvas.SetPrinterName("PDF");
+            DateTime start = DateTime.UtcNow;
+            canvas.PrintOutWithDefaultPrinter();
+            string printed = Host.PdfText(Host.WaitForPdfs(start, 1).Last());
+            Assert.Contains("示例产品", printed);
+            Assert.Contains("A12345", printed);
+            form.Close();
+        }
+
+        [Fact]
         public void UndoAndRedoGiveBackTheEarlierAndLaterLabel()
         {
             Canvas canvas = Host.Canvas(out Form form);

@@ -244,6 +244,9 @@ namespace LabelExpert.Tests
             }
             int gb = text.IndexOf("\u001bGB");
             Assert.Equal("BM", text.Substring(gb + 8, 2));
+            // The single-line text's bitmap is as high as the text designed at the label's resolution.
+            float designed = canvas.AllElements[0].Size.Height * canvas.CP.DPI / 25.4f;
+            Assert.InRange(BitConverter.ToInt32(job, gb + 8 + 22), designed * 0.85f, designed * 1.15f);
             form.Close();
         }
 
@@ -280,6 +283,37 @@ namespace LabelExpert.Tests
             TreeView icons = Find<TreeView>(designer, "treeIcon");
             DoubleClick(designer, "treeIcon_NodeMouseDoubleClick", Nodes(icons.Nodes).Single(n => n.Name.StartsWith("file_")));
             Assert.NotNull(((ImageElement)designer.CavasObj.AllElements.Last()).DisplayImage);
+            form.Close();
+        }
+
+        /// <summary>
+        /// The rows of the picture that hold ink.
+        /// </summary>
+        static int InkHeight(string picture)
+        {
+            using (Bitmap image = new Bitmap(picture))
+            {
+                int[] rows = Enumerable.Range(0, image.Height).Where(y => Enumerable.Range(0, image.Width).Any(x => image.GetPixel(x, y).GetBrightness() < 0.5f)).ToArray();
+                return rows.Last() - rows.First() + 1;
+            }
+        }
+
+        [Fact]
+        public void ExportedTextHasItsSizeAtTheLabelsResolution()
+        {
+            Designer designer = Host.Designer(out Form form);
+            Dictionary<int, int> heights = new Dictionary<int, int>();
+            foreach (int dpi in new[] { 96, 300 })
+            {
+                designer.CavasObj.NewLabel(60, 20, dpi);
+                Host.Click(designer, "btnNoWrapText");
+                string bmp = Path.Combine(Host.TempFolder(), "label.bmp");
+                designer.CavasObj.ExportToImage(bmp);
+                heights[dpi] = InkHeight(bmp);
+            }
+            // At 96 dpi a point is drawn at its size by both GDI+ and libgdiplus.
+            float designed = heights[96] * 300f / 96;
+            Assert.InRange(heights[300], designed * 0.85f, designed * 1.15f);
             form.Close();
         }
 

@@ -655,6 +655,28 @@ namespace LabelExpert
             }
         }
 
+        /// <summary>
+        /// The font in world units of its size at that resolution. GDI+ and libgdiplus both draw
+        /// it at that many device pixels where a world unit is one device pixel; libgdiplus
+        /// sizes a font in points at 96 dpi whatever the device.
+        /// </summary>
+        internal static Font FontAt(Font font, float dpi)
+        {
+            return new Font(font.FontFamily, font.SizeInPoints * dpi / 72, font.Style, GraphicsUnit.World);
+        }
+
+        /// <summary>
+        /// Paints on a printer page or a bitmap at the label's resolution, one world unit a
+        /// device pixel, with the font at that resolution.
+        /// </summary>
+        internal void OnPaintAtResolution(Graphics g, PointF location, SizeF size)
+        {
+            Font font = m_font;
+            m_font = FontAt(font, g.DpiY);
+            OnPaint(g, location, size);
+            m_font = font;
+        }
+
 
         public void ToNextValue()
         {

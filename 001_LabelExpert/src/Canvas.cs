@@ -2650,7 +2650,10 @@ namespace LabelExpert
 
         private void printPage(Graphics g)
         {
-            g.PageUnit = GraphicsUnit.Pixel;
+            // One world unit a printer dot; libgdiplus lays out printer text in points in the
+            // Pixel unit.
+            g.PageUnit = GraphicsUnit.Point;
+            g.ScaleTransform(72 / g.DpiX, 72 / g.DpiY);
 
             Point optPT;
             Size optSize;
@@ -2750,7 +2753,7 @@ namespace LabelExpert
 
                             optPT = convertPrinterLocation(g.DpiX, optPT, be.Location);
                             optSize = convertPrinterSize(g.DpiX, be.Size);
-                            be.OnPaint(g, optPT, optSize);
+                            be.OnPaintAtResolution(g, optPT, optSize);
                         }
                     }
                     #endregion
@@ -4219,7 +4222,7 @@ namespace LabelExpert
                     }
                     optPT = convertPrinterLocation(m_doc.DPI, optPT, item.Location);
                     optSize = convertPrinterSize(g.DpiX, item.Size);
-                    item.OnPaint(g, optPT, optSize);
+                    item.OnPaintAtResolution(g, optPT, optSize);
                 }
             }
             if (fileName.EndsWith(".png", StringComparison.CurrentCultureIgnoreCase))
@@ -4268,7 +4271,7 @@ namespace LabelExpert
                     {
                         optPT = new Point(0, 0);
                     }
-                    item.OnPaint(g, optPT, optSize);
+                    item.OnPaintAtResolution(g, optPT, optSize);
                 }
             }
             if (fileName.EndsWith(".png", StringComparison.CurrentCultureIgnoreCase))
@@ -4482,7 +4485,8 @@ namespace LabelExpert
         {
             try
             {
-                g.PageUnit = GraphicsUnit.Pixel;
+                g.PageUnit = GraphicsUnit.Point;
+                g.ScaleTransform(72 / g.DpiX, 72 / g.DpiY);
 
                 Point optPT;
                 Size optSize;
@@ -4560,7 +4564,7 @@ namespace LabelExpert
 
                                 optPT = convertPrinterLocation(g.DpiX, optPT, be.Location);
                                 optSize = convertPrinterSize(g.DpiX, be.Size);
-                                be.OnPaint(g, optPT, optSize);
+                                be.OnPaintAtResolution(g, optPT, optSize);
                             }
                         }
                     }

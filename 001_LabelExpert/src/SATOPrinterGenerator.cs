@@ -60,12 +60,12 @@ namespace LabelExpert
             BMPImage bmp = new BMPImage();
             if (be is NoWrapTextElement)
             {
-                ImageUtil.Create(be.Font, be.m_display_text, dpi, ((NoWrapTextElement)be).XScale, bmp);
+                ImageUtil.Create(BaseElement.FontAt(be.Font, (float)dpi), be.m_display_text, dpi, ((NoWrapTextElement)be).XScale, bmp);
             }
             else if (be is NormalTextElement && !(be is RectangleElement))
             {
                 NormalTextElement te = (NormalTextElement)be;
-                ImageUtil.CreateNormalText(be.Size, be.Font, be.m_display_text, dpi, te.Alignment, te.LineAlignment, bmp);
+                ImageUtil.CreateNormalText(be.Size, BaseElement.FontAt(be.Font, (float)dpi), be.m_display_text, dpi, te.Alignment, te.LineAlignment, bmp);
             }
             else if (be is EclipseElement)
             {
@@ -82,7 +82,7 @@ namespace LabelExpert
                     g.Clear(Color.White);
                     int rotation = be.m_rotation;
                     be.m_rotation = 0;
-                    be.OnPaint(g, new PointF(0, 0), new SizeF(image.Width, image.Height));
+                    be.OnPaintAtResolution(g, new PointF(0, 0), new SizeF(image.Width, image.Height));
                     be.m_rotation = rotation;
                 }
                 ImageUtil.convertImage(size, image, dpi, bmp);
