@@ -207,6 +207,39 @@ namespace LabelExpert.Tests
             form.Close();
         }
 
+        static void Mouse(Canvas canvas, string handler, PointF at)
+        {
+            Cursor.Position = canvas.PointToScreen(Point.Round(at));
+            typeof(Canvas).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(canvas, new object[] { canvas, new MouseEventArgs(MouseButtons.Left, 1, (int)at.X, (int)at.Y, 0) });
+        }
+
+        [Fact]
+        public void AFrameDrawnByMouseSelectsTheElementsItTouches()
+        {
+            Canvas canvas = Host.Canvas(out Form form);
+            NormalTextElement a = Text(canvas, "A", 2, 10);
+            NormalTextElement b = Text(canvas, "B", 20, 10);
+            Text(canvas, "C", 50, 10);
+            Application.DoEvents();
+            RectangleF from = a.PixelPath.GetBounds(), to = b.PixelPath.GetBounds();
+            Mouse(canvas, "Canvas_MouseDown", new PointF((from.Left - 5) * canvas.Zoom, (from.Top - 5) * canvas.Zoom));
+            Mouse(canvas, "Canvas_MouseUp", new PointF((to.Right - 5) * canvas.Zoom, (to.Bottom + 5) * canvas.Zoom));
+            Assert.Equal(new[] { a, b }, canvas.SelectedElements.ToArray());
+            form.Close();
+        }
+
+        [Fact]
+        public void AZoomReportsTheOffsetItCentresTheLabelAt()
+        {
+            Canvas canvas = Host.Canvas(out Form form);
+            Point reported = Point.Empty;
+            canvas.CanvasChanged += (s, e) => reported = e.Offset;
+            canvas.Zoom = canvas.Zoom * 1.25f;
+            Assert.Equal(typeof(Canvas).GetField("m_offset", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(canvas), reported);
+            form.Close();
+        }
+
         [Fact]
         public void CentringAlignsOnTheWidestSelectedElement()
         {

@@ -149,11 +149,7 @@ namespace LabelExpert.Tests
             Designer designer = Host.Designer(out Form form);
             Host.Click(designer, "btnNormalText");
             BaseElement be = designer.CavasObj.SelectedElements.Single();
-            PropertyGrid grid = Find<FilteredPropertyGrid>(designer, "prop");
-            GridItem root = grid.SelectedGridItem;
-            while (root.Parent != null)
-                root = root.Parent;
-            GridItem rule = GridItems(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == "SNRule");
+            GridItem rule = GridItems(Root(designer)).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == "SNRule");
             var editor = (System.Drawing.Design.UITypeEditor)rule.PropertyDescriptor.GetEditor(typeof(System.Drawing.Design.UITypeEditor));
 
             List<string> seen = new List<string>();
@@ -181,6 +177,23 @@ namespace LabelExpert.Tests
             Assert.Equal("FormRule,FormRulerDetail", string.Join(",", seen));
             Assert.Equal("LOT42", be.Text);
             Assert.Contains("<init_value>LOT42</init_value>", be.SNRule);
+            form.Close();
+        }
+
+        static GridItem Root(Designer designer)
+        {
+            GridItem root = Find<FilteredPropertyGrid>(designer, "prop").SelectedGridItem;
+            while (root.Parent != null)
+                root = root.Parent;
+            return root;
+        }
+
+        [Fact]
+        public void AnImageElementShowsItsPictureRowInTheGrid()
+        {
+            Designer designer = Host.Designer(out Form form);
+            Host.Click(designer, "btnImage");
+            Assert.Contains(GridItems(Root(designer)), i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == "DisplayImage");
             form.Close();
         }
 

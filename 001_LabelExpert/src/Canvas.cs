@@ -471,10 +471,10 @@ namespace LabelExpert
                 m_zoom = value;
                 if (CanvasChanged != null)
                 {
+                    CenterLabel();
                     CanvasEventArgs e = new CanvasEventArgs();
                     e.Offset = m_offset;
                     e.Zoom = m_zoom;
-                    CenterLabel();
                     CanvasChanged(this, e);
                 }
                 this.Invalidate();
@@ -1098,7 +1098,6 @@ namespace LabelExpert
                     }
 
                     Region rg = new Region(item.PixelPath);
-                    rg.Intersect(new Region(rec));
 
                     if (rg.IsVisible(rec))
                     {

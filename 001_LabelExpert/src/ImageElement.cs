@@ -16,7 +16,7 @@ namespace LabelExpert
     {
         private Bitmap m_image = null;
 
-        [DisplayName("图片"), Description("显示的图片"), Category("图片")]
+        [DisplayName("显示图片"), Description("显示的图片"), Category("图片")]
         public Bitmap DisplayImage
         {
             get { return m_image; }

@@ -38,7 +38,7 @@ namespace LabelHost
                 return ok ? 0 : 1;
             }
 
-            Form form = new Form { Text = "LabelHost", Width = 1100, Height = 750 };
+            Form form = new Form { Text = "LabelHost", Width = 1280, Height = 750 };
             if (mode == "canvas")
             {
                 Canvas canvas = new Canvas { Dock = DockStyle.Fill };
