@@ -40,6 +40,22 @@ namespace LabelExpert.Tests
         }
 
         [Fact]
+        public void TheDesignAreaShowsTheLabelWhereTheCanvasHidesItsZoomButtons()
+        {
+            Designer designer = Host.Designer(out Form form);
+            Canvas canvas = designer.CavasObj;
+            System.Threading.Thread.Sleep(500);
+            Application.DoEvents();
+            using (Bitmap screen = new Bitmap(100, 160))
+            {
+                using (Graphics g = Graphics.FromImage(screen))
+                    g.CopyFromScreen(canvas.PointToScreen(Point.Empty), Point.Empty, screen.Size);
+                Assert.DoesNotContain(Enumerable.Range(0, screen.Width * screen.Height), i => screen.GetPixel(i % screen.Width, i / screen.Width).ToArgb() == Color.Black.ToArgb());
+            }
+            form.Close();
+        }
+
+        [Fact]
         public void NewLabelAsksSizeAndDpiUnlessTheHostHandlesIt()
         {
             Designer designer = Host.Designer(out Form form);

@@ -209,9 +209,18 @@ namespace LabelExpert
         /// </summary>
         public Canvas()
         {
-            m_graphics = this.CreateGraphics();
+            // The screen's graphics until the canvas has its window: a window made here is made
+            // anew when the host sets the border, and Mono leaves the first zoom buttons' windows
+            // on it, unpainted.
+            m_graphics = Graphics.FromHwnd(IntPtr.Zero);
             m_cp = new CanvasProperty(this);
             InitializeComponent();
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            m_graphics = this.CreateGraphics();
         }
         #endregion
         #region Canvas查看者 Load事件函数

@@ -43,14 +43,15 @@ namespace LabelHost
             {
                 Canvas canvas = new Canvas { Dock = DockStyle.Fill };
                 form.Controls.Add(canvas);
-                canvas.OpenXML(File.ReadAllText(args[1]));
-                canvas.ZoomToFit();
+                // As a page does, the label is handed over once the control is loaded (its Load
+                // starts an empty label).
+                form.Shown += (s, e) => { canvas.OpenXML(File.ReadAllText(args[1])); canvas.ZoomToFit(); };
             }
             else if (mode == "print")
             {
                 PrintCtl printCtl = new PrintCtl { Dock = DockStyle.Fill };
                 form.Controls.Add(printCtl);
-                printCtl.Init(args[1], args[2], args[3]);
+                form.Shown += (s, e) => printCtl.Init(args[1], args[2], args[3]);
             }
             else
             {
