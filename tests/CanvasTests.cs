@@ -83,11 +83,21 @@ namespace LabelExpert.Tests
 
             Assert.Equal(new[] { "0:11,", "1:12," }, pages.ToArray());
             Assert.True(completed);
-            string[] printed = Host.PdfText(Host.WaitForPdfs(start, 1).Last()).Split('\f');
+            string pdf = Host.WaitForPdfs(start, 1).Last();
+            string[] printed = Host.PdfText(pdf).Split('\f');
             Assert.Contains("ROWONE", printed[0]);
             Assert.DoesNotContain("TEMPLATE", printed[0]);
             Assert.Contains("ROWTWO", printed[1]);
+            // The second page is printed at the same size as the first.
+            string boxes = Host.PdfText(pdf, "-bbox");
+            Assert.InRange(WordHeight(boxes, "ROWTWO"), WordHeight(boxes, "ROWONE") * 0.95, WordHeight(boxes, "ROWONE") * 1.05);
             form.Close();
+        }
+
+        static double WordHeight(string boxes, string word)
+        {
+            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(boxes, "yMin=\"([0-9.]+)\"[^>]*yMax=\"([0-9.]+)\">" + word + "<");
+            return double.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture) - double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         static int LeftmostInk(Bitmap page)

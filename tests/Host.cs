@@ -190,9 +190,9 @@ namespace LabelExpert.Tests
             return new Bitmap(Directory.GetFiles(Path.GetDirectoryName(prefix), "page*.png").Single());
         }
 
-        public static string PdfText(string pdf)
+        public static string PdfText(string pdf, string options = "")
         {
-            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", options + " \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
             string text = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             return text;

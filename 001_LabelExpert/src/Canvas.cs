@@ -2659,8 +2659,9 @@ namespace LabelExpert
         private void printPage(Graphics g)
         {
             // One world unit a printer dot; libgdiplus lays out printer text in points in the
-            // Pixel unit.
+            // Pixel unit, and hands every page the same Graphics with its transform.
             g.PageUnit = GraphicsUnit.Point;
+            g.ResetTransform();
             g.ScaleTransform(72 / g.DpiX, 72 / g.DpiY);
 
             Point optPT;
@@ -4494,6 +4495,7 @@ namespace LabelExpert
             try
             {
                 g.PageUnit = GraphicsUnit.Point;
+                g.ResetTransform();
                 g.ScaleTransform(72 / g.DpiX, 72 / g.DpiY);
 
                 Point optPT;

@@ -60,8 +60,13 @@ namespace LabelHost
                 designer.LoadLeftData();
                 // Printer commands go to the SATO printer stand-in on this machine (port 9100).
                 designer.CavasObj.PrinterHost = "127.0.0.1";
-                // Designer_Load hides the side panel; the host shows it once the window is up.
-                form.Shown += (s, e) => ((SplitContainer)designer.Controls.Find("splitMain", true)[0]).Panel1Collapsed = false;
+                // Designer_Load hides the side panel; the host shows it once the window is up and
+                // fits the label to the narrower design area.
+                form.Shown += (s, e) =>
+                {
+                    ((SplitContainer)designer.Controls.Find("splitMain", true)[0]).Panel1Collapsed = false;
+                    designer.CavasObj.ZoomToFit();
+                };
             }
             Application.Run(form);
             return 0;
