@@ -45,7 +45,7 @@ namespace LabelExpert.Tests
             Assert.False(canvas.IsElementName("nothing"));
             Assert.True(canvas.SetVarValue(a.Name, "XYZ"));
             Assert.Equal("XYZ", canvas.GetVarValue(a.Name));
-            Assert.True(canvas.ParseVarValue(a.Name, "anything"));
+            Assert.True(canvas.ParseVarValue(a.Name, "ABC"));
             Assert.Equal(a.Name + "\u00020\u0001" + b.Name + "\u00020", canvas.getAllElementString());
 
             string share = b.allSequences[0].SequenceName;
@@ -138,6 +138,8 @@ namespace LabelExpert.Tests
 
             canvas.PreviewByDataTable(1, 1, 0, 0, 80, 40, fields, XLTable(new[] { "task_data_id", "td_f1" }, new[] { "13", "PREVIEWED" }), true);
             Assert.Equal("PREVIEWED", a.Text);
+            // The preview is drawn on the screen: 2 mm from the left is 7.6 pixels there.
+            Assert.InRange(a.PixelPath.GetBounds().X, 7, 8);
             form.Close();
         }
 

@@ -165,6 +165,7 @@ namespace LabelExpert.Tests
             Designer designer = Host.Designer(out Form form);
             Host.Click(designer, "btnNormalText");
             BaseElement be = designer.CavasObj.SelectedElements.Single();
+            be.allSequences[0].Per = 3;
             GridItem rule = GridItems(Root(designer)).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == "SNRule");
             var editor = (System.Drawing.Design.UITypeEditor)rule.PropertyDescriptor.GetEditor(typeof(System.Drawing.Design.UITypeEditor));
 
@@ -181,18 +182,31 @@ namespace LabelExpert.Tests
                         Host.AllControls(f).OfType<Button>().First(b => b.Text == "修改").PerformClick();
                     }));
                 }
-                else
+                else if (f is FormRulerDetail)
                 {
-                    Find<TextBox>(f, "txtInitValue").Text = "LOT42";
-                    Find<Button>(f, "btnOK").PerformClick();
-                    Form ruleForm = Application.OpenForms.OfType<FormRule>().Single();
-                    ruleForm.BeginInvoke(new System.Action(() => Host.Close(ruleForm, DialogResult.OK)));
+                    f.BeginInvoke(new System.Action(() =>
+                    {
+                        // An interval that is not a number is refused with a message.
+                        Find<TextBox>(f, "txtQty").Text = "x";
+                        Find<Button>(f, "btnOK").PerformClick();
+                        Find<TextBox>(f, "txtQty").Text = "1";
+                        Find<TextBox>(f, "txtInitValue").Text = "LOT42";
+                        Find<TextBox>(f, "txtSequenceDescription").Text = "A&B<C>";
+                        Find<Button>(f, "btnOK").PerformClick();
+                        Form ruleForm = Application.OpenForms.OfType<FormRule>().Single();
+                        ruleForm.BeginInvoke(new System.Action(() => Host.Close(ruleForm, DialogResult.OK)));
+                    }));
                 }
+                else
+                    Host.Close(f, DialogResult.OK);
             }))
                 editor.EditValue((ITypeDescriptorContext)rule, null, be.SNRule);
-            Assert.Equal("FormRule,FormRulerDetail", string.Join(",", seen));
+            Assert.Equal("FormRule,FormRulerDetail,MessageBoxForm", string.Join(",", seen));
             Assert.Equal("LOT42", be.Text);
             Assert.Contains("<init_value>LOT42</init_value>", be.SNRule);
+            // The part keeps what the dialog didn't change, and its text reads back as typed.
+            Assert.Equal(3, be.allSequences[0].Per);
+            Assert.Equal("A&B<C>", be.allSequences[0].SequenceDescription);
             form.Close();
         }
 

@@ -89,5 +89,16 @@ namespace LabelExpert.Tests
             Assert.Contains("3100000100", Host.DecodeSelected(canvas));
             form.Close();
         }
+
+        [Fact]
+        public void AnEan13WithoutItsTextDrawsItsBarsOnce()
+        {
+            Form form;
+            Designer designer = Host.Designer(out form);
+            Host.Click(designer, "btnEan13");
+            ((Barcode1DElement)designer.CavasObj.SelectedElements.Single()).ShowText = false;
+            Assert.Equal("6901028075831", Host.DecodeSelected(designer.CavasObj));
+            form.Close();
+        }
     }
 }

@@ -100,8 +100,10 @@ namespace LabelExpert.Tests
                 Assert.True(canvas.ParseShareValue("d", "20241231"));
                 Assert.False(canvas.ParseShareValue("d", "20241345"), "date");
                 Assert.False(canvas.ParseVarValue(te.Name, "20241231AB"), "var");
+                Assert.False(canvas.ParseVarValue(te.Name, "202412311"), "short");
+                Assert.False(canvas.ParseVarValue(te.Name, "2024123112345"), "long");
             }
-            Assert.Equal(2, shown.Count);
+            Assert.Equal(4, shown.Count);
             Assert.Equal("2024030512", te.Text);
             form.Close();
         }

@@ -44,6 +44,15 @@ namespace LabelExpert.Tests
         }
 
         [Fact]
+        public void LabelTablesWriteSingleAndDecimalColumnsAsDecimal()
+        {
+            var table = new XLDataTable();
+            table.Columns.Add("f", typeof(float));
+            table.Columns.Add("m", typeof(decimal));
+            Assert.Contains("decimal\u0003decimal", table.toString());
+        }
+
+        [Fact]
         public void UnsupportedColumnTypeThrows()
         {
             var table = new XDataTable();

@@ -599,7 +599,8 @@ namespace LabelExpert
                         }
                     }
                 }
-                else
+                // Without text the bars are drawn here, except the 13-digit layout's, drawn above.
+                else if (!(this is Ean13Element))
                     g.DrawImage(bitmap, new RectangleF(new PointF(r.X, r.Y), barcodeSize));
                 #endregion
                 //画完后释放本地资源

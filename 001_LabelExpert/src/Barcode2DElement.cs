@@ -81,6 +81,7 @@ namespace LabelExpert
                     // Sized from the symbol's resolution: libgdiplus draws a bitmap given only a
                     // point one device pixel per bitmap pixel.
                     g.DrawImage(bg, rect.X, rect.Y, bg.Width * g.DpiX / bg.HorizontalResolution, bg.Height * g.DpiY / bg.VerticalResolution);
+                    bg.Dispose();
                 }
             }
             catch
@@ -134,11 +135,12 @@ namespace LabelExpert
 				}
 
 			
-				// Each trial bitmap is disposed before the next try; only the overflowing one
-				// survives the break, and it is replaced below without being disposed.
+				// Each trial bitmap is disposed before the next try; the overflowing one that
+				// survives the break is disposed after the loop.
 				if (null != bg) {bg.Dispose();}
                     bg = null; 
 			}
+			if (null != bg) {bg.Dispose();}
             // When even one dot is too wide, sn becomes 0; a module width of at least one dot is
             // kept so the code is still drawn.
             if (sn < 1)
@@ -147,11 +149,14 @@ namespace LabelExpert
             }
 			this.m_utility.ModuleWidth  = sn * t;
 
-			// This call's result is dereferenced without a null check, unlike the ones in the
-			// loop.
+			// A symbol that cannot be made (null, as the loop allows) leaves the size as it was.
 			bg = this.m_utility.GetCode(m_dpi,Text);
 
             this.m_utility.ModuleHeight = height;
+            if (null == bg)
+            {
+                return size;
+            }
 			// Converts the bitmap from printer dots back to screen units, plus a 2-unit border.
 			// Both axes use DpiX, so the result assumes square screen pixels.
 			SizeF sizef = new SizeF( (float)bg.Width / m_dpi * g.DpiX + 2 ,(float) bg.Height / m_dpi * g.DpiX + 2);
@@ -173,6 +178,10 @@ namespace LabelExpert
             float t = 25.4f / ((float)m_dpi);
             this.m_utility.ModuleWidth = 1 * t;
             Bitmap bg = this.m_utility.GetCode(m_dpi, Text);
+            if (null == bg)
+            {
+                return size;
+            }
             SizeF sizef = new SizeF(((float)bg.Width) / m_dpi * g.DpiX, ((float)bg.Height) / m_dpi * g.DpiX);
             bg.Dispose();
             bg = null;

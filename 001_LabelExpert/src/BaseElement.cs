@@ -608,6 +608,7 @@ namespace LabelExpert
                 pointF = Rotate(centerPointF, new PointF(location.X, location.Y + size.Height), m_rotation);
                 fs[3] = new PointF(pointF.X, pointF.Y);
             }
+            if (m_pixelPath != null) m_pixelPath.Dispose();
             m_pixelPath = new GraphicsPath();
             m_pixelPath.AddLines(fs);
         }
@@ -651,7 +652,9 @@ namespace LabelExpert
             // White counts as "no background", so an element set to pure white is never filled.
             if (m_backgroundColor != Color.White)
             {
-                g.FillRectangle(new SolidBrush(m_backgroundColor), new RectangleF(location, size));
+                SolidBrush brush = new SolidBrush(m_backgroundColor);
+                g.FillRectangle(brush, new RectangleF(location, size));
+                brush.Dispose();
             }
         }
 

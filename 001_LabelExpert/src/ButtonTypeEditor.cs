@@ -43,6 +43,7 @@ namespace LabelExpert
                     be.Container.Redraw();
                     be.Text = be.Text;
                 }
+                fr.Dispose();
                 // Brings the owning form back to the front after the dialog closes.
                 var nForm = be.Container.FindForm();
                 if (nForm != null)

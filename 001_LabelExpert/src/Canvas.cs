@@ -2030,6 +2030,7 @@ namespace LabelExpert
                         if (isCorrectName)
                         {
                             sb.Append("\r\n控件类型：" + str + "\r\n");
+                            be = GetElementByBartenderName(name);
                         }
                         else
                         {
@@ -2052,6 +2053,7 @@ namespace LabelExpert
                         fs1.Seek(pos + var.Length, SeekOrigin.Current);
                         sb.Append("\r\n");
                         sb.Append("后续控件类型不变：" + name + "\r\n");
+                        be = GetElementByBartenderName(name);
                     }
                     else
                     {
@@ -2086,6 +2088,7 @@ namespace LabelExpert
                             if (isCorrectName)
                             {
                                 sb.Append("\r\n控件类型：" + str + "\r\n");
+                                be = GetElementByBartenderName(name);
                             }
                             else
                             {
@@ -3280,7 +3283,7 @@ namespace LabelExpert
                         location.Y = location.Y + 0;
                         Size sizeF = convertPrinterSize(g.DpiX, new SizeF(location.X + m_printOffset.X, location.Y + m_printOffset.Y));
                         cPtAllL = new Point(sizeF.Width, sizeF.Height);
-                        offsetPointL = convertPrinterLocation(m_doc.DPI, cPtAllL, item.Location);
+                        offsetPointL = convertPrinterLocation(g.DpiX, cPtAllL, item.Location);
                         sizeL = convertPrinterSize(g.DpiX, item.Size);
                         if ((item.Name != null && item.Name.Length > 0))
                         {
@@ -4694,7 +4697,7 @@ namespace LabelExpert
                 System.CodeDom.Compiler.CompilerParameters cps = new System.CodeDom.Compiler.CompilerParameters();
                 cps.ReferencedAssemblies.Add("System.dll");
                 cps.GenerateInMemory = true;
-                cps.OutputAssembly = "C:\\LabelExpert.c#";
+                cps.OutputAssembly = Path.Combine(Path.GetTempPath(), "LabelExpert.c#");
                 sourceCode = sbs.ToString();
                 System.CodeDom.CodeSnippetCompileUnit csnipet = new System.CodeDom.CodeSnippetCompileUnit(sourceCode);
                 cr = cc.CompileAssemblyFromDom(cps, csnipet);

@@ -49,11 +49,15 @@ namespace LabelExpert
             // Elements[4] and [5] are the translation of the current transform, so the hit path is
             // built in device pixels while the squares are drawn in transformed coordinates.
             CalcPath(new PointF(location.X + oldMatrix.Elements[4], location.Y +oldMatrix.Elements[5]), new Size(12,12));
-            g.FillRectangle(new SolidBrush(Color.FromArgb(0,0,0)), r);
+            SolidBrush brush = new SolidBrush(Color.FromArgb(0,0,0));
+            g.FillRectangle(brush, r);
+            brush.Dispose();
             // A 12 by 12 black square with a 10 by 10 green square inset by 1 leaves a one-pixel
             // border.
             r = new RectangleF(location.X + 1, location.Y + 1, 10, 10);
-            g.FillRectangle(new SolidBrush(Color.FromArgb(0,255,0)), r);
+            brush = new SolidBrush(Color.FromArgb(0,255,0));
+            g.FillRectangle(brush, r);
+            brush.Dispose();
         }
         public Corner(BaseElement be, CornerPosition cp)
         {
@@ -96,6 +100,7 @@ namespace LabelExpert
             points[3] = new Point((int)temp.X, (int)temp.Y);
 
             // Replaced on every paint; the corners are cut to whole pixels.
+            if (m_pixelPath != null) m_pixelPath.Dispose();
             m_pixelPath = new GraphicsPath();
             m_pixelPath.AddLines(points);
         }

@@ -624,7 +624,7 @@ namespace LabelExpert
             float vRate = 3;
             index = 0;
             //通用控件
-            while (true)
+            while (null != pEle)
             {
                 // `index` is the horizontal reference point read from the data: 0 means left, 1
                 // means centre, 2 means right. It is reset per element, so one element's alignment
@@ -722,10 +722,6 @@ namespace LabelExpert
                     // becomes 0.3048 mm, and widths above 255 (about 6.5 mm) cannot occur.
                     fValue = n * 25.4f / 1000; sb.Append("线条粗细（毫米）：" + fValue + "\r\n");
                     pEle.BorderLineWidth = fValue;
-
-                    // The rectangle is added here and again after the branch, so the shared add
-                    // below also runs for it.
-                    this.CavasObj.AddElement(pEle);
                 }
                 else if (pEle is LineElement)
                 {
@@ -1034,7 +1030,7 @@ namespace LabelExpert
 
                                         fs1.Seek(4, SeekOrigin.Current);
                                         len = 1;
-                                        bs1 = new byte[len]; fs1.Read(bs1, 0, bs1.Length);
+                                        bs1 = new byte[len]; n1 = fs1.Read(bs1, 0, bs1.Length);
                                         if (bs1[0] == 0)
                                         {//兼容八位字符控件
                                         }
@@ -1268,9 +1264,8 @@ namespace LabelExpert
                         s1 = GetString(bs1);
                         stype = s1;
                         isSupported = false;
-                        // Types in this list but not mapped in GetElementByBartenderName still
-                        // yield null. For TextData this loop reuses pEle, and for the other
-                        // branches the next pass meets a null pEle.
+                        // Types in this list but not mapped in GetElementByBartenderName yield
+                        // null, which ends the import.
                         for (n = 0; n < strBartenderSupportedElements.Length; n++)
                         {
                             if (stype.Equals(strBartenderSupportedElements[n]))
@@ -1282,6 +1277,7 @@ namespace LabelExpert
                         if (isSupported)
                         {
                             sb.Append("\r\n控件类型：" + s1 + "\r\n");
+                            pEle = this.GetElementByBartenderName(s1);
                         }
                         else
                         {

@@ -62,6 +62,7 @@ namespace LabelExpert
                 Pen pen = new Pen(Brushes.Black, this.GetPixelByBorderWidth(g, this.m_borderLineWidth));
                 rectF = new RectangleF((float)(rectF.Left + width / 2), rectF.Top + (float)(width / 2), rectF.Width - (float)width, rectF.Height - (float)width);
                 g.DrawEllipse(pen, rectF);
+                pen.Dispose();
             }
         }
 

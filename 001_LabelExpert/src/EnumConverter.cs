@@ -8,12 +8,12 @@ namespace LabelExpert
     class EnumConverter : TypeConverter
     {
         /// <summary>
-        /// Claims every target type, but ConvertTo only ever produces a string.
+        /// Converts to a string only, the one type ConvertTo produces.
         /// </summary>
         public override bool
             CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            return true;
+            return destinationType == typeof(string);
         }
         public override object
             ConvertTo(ITypeDescriptorContext context, CultureInfo culture,

@@ -32,6 +32,7 @@ namespace LabelExpert
                     // choice.
                     vals.DropDownControl(box);
                     value = box.MyValue;
+                    box.Dispose();
             }
             return value;            
         }

@@ -302,6 +302,7 @@ namespace LabelExpert
 				rdoReduce.Checked = true;
 			}
 			txtQty.Text = m_seq.Increase.ToString();
+			nudPer.Value = m_seq.Per;
 			txtInitValue.Text = m_seq.CurrentValue;
 			// "user" is the fallback for a rule string that matches no preset. The loop stops at
 			// the first match.
@@ -464,9 +465,10 @@ namespace LabelExpert
 						{
 							// The reference's value is parsed with the reference's own format and
 							// shown in this sequence's format. A value that does not fit that
-							// format makes ParseExact throw.
-							DateTime dt = DateTime.ParseExact(txtInitValue.Text, m_dtReference.Rows[i]["format"].ToString(), m_ci.DateTimeFormat);
-							txtInitValue.Text = dt.ToString(m_seq.FormatString, m_ci.DateTimeFormat);
+							// format is shown as it is.
+							DateTime dt;
+							if (DateTime.TryParseExact(txtInitValue.Text, m_dtReference.Rows[i]["format"].ToString(), m_ci.DateTimeFormat, DateTimeStyles.None, out dt))
+								txtInitValue.Text = dt.ToString(m_seq.FormatString, m_ci.DateTimeFormat);
 						}
 						break;
 					}
@@ -501,7 +503,6 @@ namespace LabelExpert
 		/// </summary>
 		private bool SetValue()
 		{
-			// These parses throw on a non-numeric entry in txtQty.
 			m_seq.DST = (Sequence.DataSourceType)(int.Parse(cboValueType.SelectedValue.ToString()));
 			string sequenceName = txtSequenceName.Text;
 			if (m_sequenceNames != null && m_sequenceNames.Length > 0)
@@ -524,7 +525,13 @@ namespace LabelExpert
 			m_seq.ColumnName = "";
 			m_seq.FormatString = cboFormat.Text;
 			m_seq.Uppercase = cboUppercase.Text;
-			m_seq.Increase = int.Parse(txtQty.Text); 
+			int increase;
+			if (!int.TryParse(txtQty.Text, out increase))
+			{
+				XLFunctions.ShowMessage("间隔必须是整数。");
+				return false;
+			}
+			m_seq.Increase = increase;
 			m_seq.Limit = txtLimit.Text;
 			m_seq.Offset = chkOffset.Checked;
 			m_seq.OffsetQty = (int)nudOffsetQty.Value;
@@ -610,8 +617,8 @@ namespace LabelExpert
 						txtInitValue.Text = m_dtReference.Rows[j]["currentValue"].ToString();
 						if (m_dtReference.Rows[j]["dst"].ToString().Equals("DateTime"))
 						{
-							dtNow = DateTime.ParseExact(txtInitValue.Text, m_dtReference.Rows[j]["format"].ToString(), m_ci.DateTimeFormat);
-							txtInitValue.Text = dtNow.ToString(m_seq.FormatString, m_ci.DateTimeFormat);
+							if (DateTime.TryParseExact(txtInitValue.Text, m_dtReference.Rows[j]["format"].ToString(), m_ci.DateTimeFormat, DateTimeStyles.None, out dtNow))
+								txtInitValue.Text = dtNow.ToString(m_seq.FormatString, m_ci.DateTimeFormat);
 						}
 						break;
 					}

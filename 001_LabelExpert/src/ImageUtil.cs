@@ -58,6 +58,7 @@ namespace LabelExpert
             g.DrawImage(img, imgRectangle);
             g.Transform = oldTransform;
 
+            Bitmap objByteBitmap24 = objByteBitmap;
             objByteBitmap = ConvertTo24bppTo1bpp(objByteBitmap);
 
 
@@ -75,6 +76,7 @@ namespace LabelExpert
 
             objByteBitmap.Dispose();
             g.Dispose();
+            objByteBitmap24.Dispose();
             stream.Close();
         }
 

@@ -67,12 +67,13 @@ namespace LabelExpert
             if (m_borderLine)
             {
                 float bw = GetPixelByBorderWidth(g, m_borderLineWidth);
-                Pen pen = new Pen(new SolidBrush(m_foreColor),GetPixelByBorderWidth(g,m_borderLineWidth));
+                Pen pen = new Pen(m_foreColor,GetPixelByBorderWidth(g,m_borderLineWidth));
                 rect = new RectangleF(rect.Left, 
                     rect.Top,
                     rect.Width ,
                     rect.Height);
                 g.DrawRectangle(pen, rect.X, rect.Y, rect.Width, rect.Height);
+                pen.Dispose();
             }
             // Empty text draws nothing, but the border is still drawn.
             if (m_text.Length > 0)
@@ -81,7 +82,10 @@ namespace LabelExpert
                 format.LineAlignment = m_lineAlignment;
                 format.Alignment = m_alignment;
                 Font n = new Font(m_font.Name, m_font.Size, m_font.Style, m_font.Unit, m_font.GdiCharSet);
-                g.DrawString(m_text, n, new SolidBrush(m_foreColor),rect, format);
+                SolidBrush brush = new SolidBrush(m_foreColor);
+                g.DrawString(m_text, n, brush,rect, format);
+                brush.Dispose();
+                n.Dispose();
             }
 
             g.Transform = oldm;

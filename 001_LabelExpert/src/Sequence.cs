@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
+using System.Security;
 using System.Text;
 using System.Collections;
 using System.Globalization;
@@ -711,48 +712,47 @@ namespace LabelExpert
             StringBuilder sb = new StringBuilder();
 
             sb.Append(string.Format("<sequence>"));
-            // Only the initial value is entity-escaped. The other text fields are written as they
-            // are, so '<' or '&' in them yields invalid XML.
+            // Text fields are entity-escaped, so '<' or '&' in them is read back as it was written.
             sb.Append(string.Format("<init_value>{0}</init_value>", m_initValue.Replace("&", "&amp;").Replace("'", "&apos;").Replace("\"", "&quot;").Replace(">", "&gt;").Replace("<", "&lt;")));
             sb.Append(string.Format("<data_source_type>{0}</data_source_type>", (int)m_dataSourceType));
-            sb.Append(string.Format("<rule_string>{0}</rule_string>", m_ruleString));
+            sb.Append(string.Format("<rule_string>{0}</rule_string>", SecurityElement.Escape(m_ruleString)));
             sb.Append(string.Format("<asc>{0}</asc>", m_asc));
             sb.Append(string.Format("<increase>{0}</increase>", m_increase));
 
             sb.Append(string.Format("<per>{0}</per>", m_per));
             sb.Append(string.Format("<reinit>{0}</reinit>", m_reinit));
-            sb.Append(string.Format("<limit>{0}</limit>", m_limit));
-            sb.Append(string.Format("<reinit_value>{0}</reinit_value>", m_reinitValue));
+            sb.Append(string.Format("<limit>{0}</limit>", SecurityElement.Escape(m_limit)));
+            sb.Append(string.Format("<reinit_value>{0}</reinit_value>", SecurityElement.Escape(m_reinitValue)));
 
-            sb.Append(string.Format("<format_string>{0}</format_string>", m_formatString));
-            sb.Append(string.Format("<uppercase>{0}</uppercase>", m_uppercase));
+            sb.Append(string.Format("<format_string>{0}</format_string>", SecurityElement.Escape(m_formatString)));
+            sb.Append(string.Format("<uppercase>{0}</uppercase>", SecurityElement.Escape(m_uppercase)));
             sb.Append(string.Format("<offset>{0}</offset>", m_offset));
             sb.Append(string.Format("<offset_qty>{0}</offset_qty>", m_offsetQty));
-            sb.Append(string.Format("<offset_unit>{0}</offset_unit>", m_offsetUnit));
+            sb.Append(string.Format("<offset_unit>{0}</offset_unit>", SecurityElement.Escape(m_offsetUnit)));
 
-            sb.Append(string.Format("<column_name>{0}</column_name>", m_columnName));
-            sb.Append(string.Format("<scope>{0}</scope>", m_scope));
+            sb.Append(string.Format("<column_name>{0}</column_name>", SecurityElement.Escape(m_columnName)));
+            sb.Append(string.Format("<scope>{0}</scope>", SecurityElement.Escape(m_scope)));
 
-            sb.Append(string.Format("<sequence_name>{0}</sequence_name>", m_sequenceName));
-            sb.Append(string.Format("<sequence_description>{0}</sequence_description>", m_sequenceDescription));
-            sb.Append(string.Format("<reference_name>{0}</reference_name>", m_referenceName));
+            sb.Append(string.Format("<sequence_name>{0}</sequence_name>", SecurityElement.Escape(m_sequenceName)));
+            sb.Append(string.Format("<sequence_description>{0}</sequence_description>", SecurityElement.Escape(m_sequenceDescription)));
+            sb.Append(string.Format("<reference_name>{0}</reference_name>", SecurityElement.Escape(m_referenceName)));
             sb.Append(string.Format("<is_unique>{0}</is_unique>", m_isUnique));
 
             sb.Append(string.Format("<sequence_number>{0}</sequence_number>", m_sequenceNumber));
-            sb.Append(string.Format("<parameter_type>{0}</parameter_type>", m_parameterType));
-            sb.Append(string.Format("<parameter_name>{0}</parameter_name>", m_parameterName));
-            sb.Append(string.Format("<parameter_display>{0}</parameter_display>", m_parameterDisplay));
-            sb.Append(string.Format("<function_body>{0}</function_body>", m_functionBody));
+            sb.Append(string.Format("<parameter_type>{0}</parameter_type>", SecurityElement.Escape(m_parameterType)));
+            sb.Append(string.Format("<parameter_name>{0}</parameter_name>", SecurityElement.Escape(m_parameterName)));
+            sb.Append(string.Format("<parameter_display>{0}</parameter_display>", SecurityElement.Escape(m_parameterDisplay)));
+            sb.Append(string.Format("<function_body>{0}</function_body>", SecurityElement.Escape(m_functionBody)));
             sb.Append(string.Format("<allow_change>{0}</allow_change>", m_allowChange));
             sb.Append(string.Format("<allow_ref>{0}</allow_ref>", m_allowRef));
             sb.Append(string.Format("<min_len>{0}</min_len>", m_minLen));
-            sb.Append(string.Format("<fill_mode>{0}</fill_mode>", m_fillMode));
-            sb.Append(string.Format("<fill_char>{0}</fill_char>", m_fillChar));
+            sb.Append(string.Format("<fill_mode>{0}</fill_mode>", SecurityElement.Escape(m_fillMode)));
+            sb.Append(string.Format("<fill_char>{0}</fill_char>", SecurityElement.Escape(m_fillChar)));
 
 
-            // The script goes into CDATA so code characters need no escaping. A script containing
-            // "]]>" would end the section early.
-            sb.Append(string.Format("<csharp_script><![CDATA[{0}]]></csharp_script>", m_csharpScript));
+            // The script goes into CDATA so code characters need no escaping. A "]]>" in it is
+            // split across two sections.
+            sb.Append(string.Format("<csharp_script><![CDATA[{0}]]></csharp_script>", m_csharpScript.Replace("]]>", "]]]]><![CDATA[>")));
 
             sb.Append(string.Format("<force_verify>{0}</force_verify>", m_forceVerify));
             sb.Append(string.Format("</sequence>"));

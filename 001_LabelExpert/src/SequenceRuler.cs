@@ -272,13 +272,17 @@ namespace LabelExpert
             Int32 start = 0;
             String s = "";
             Boolean validated = true;
+            Int32 exist = 0;
             for (int i = 0; i < m_listSN.Count; i++)
             {
-                // Slices are cut by the current value lengths, so text shorter than their sum
-                // throws instead of showing the message. Extra characters at the end are not
-                // checked.
-                s = str.Substring(start, m_listSN[i].CurrentValue.Length);
-                validated = m_listSN[i].TryParse(s, false);
+                exist = exist + m_listSN[i].CurrentValue.Length;
+            }
+            for (int i = 0; i < m_listSN.Count; i++)
+            {
+                // Slices are cut by the current value lengths; text whose length is not their sum
+                // breaks the rule as a whole.
+                s = exist == str.Length ? str.Substring(start, m_listSN[i].CurrentValue.Length) : null;
+                validated = s != null && m_listSN[i].TryParse(s, false);
                 if (validated == false)
                 {
                     XLFunctions.ShowMessage("2.文本值与定义的规则不匹配，请重新输入。\r\nThe value doesn't accord with the predefined rule.");

@@ -103,6 +103,7 @@ namespace LabelExpert
             ef.Height = f4;
             SolidBrush brush = new SolidBrush(Color.Black);
             g.FillRectangle(brush, ef);
+            brush.Dispose();
         }
 
         /// <summary>
@@ -208,6 +209,7 @@ namespace LabelExpert
             ef.Height = rect.Height;
             SolidBrush brush = new SolidBrush(Color.Black);
             g.FillRectangle(brush, ef);
+            brush.Dispose();
         }
 
         /// <summary>

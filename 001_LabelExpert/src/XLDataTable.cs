@@ -84,7 +84,7 @@ namespace LabelExpert
                 {
                     columnsTypes.Append("int");
                 }
-                else if (col.Equals("System.Double",StringComparison.CurrentCultureIgnoreCase) || col.Equals("System.Float",StringComparison.CurrentCultureIgnoreCase))
+                else if (col.Equals("System.Double",StringComparison.CurrentCultureIgnoreCase) || col.Equals("System.Single",StringComparison.CurrentCultureIgnoreCase) || col.Equals("System.Decimal",StringComparison.CurrentCultureIgnoreCase))
                 {
                     columnsTypes.Append("decimal");
                 }
