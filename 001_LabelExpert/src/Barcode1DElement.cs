@@ -518,6 +518,7 @@ namespace LabelExpert
                         }
                     }
                     #endregion
+                    pen.Dispose();
                     // Shifts the bars right by the 10-module space kept free for the leading
                     // digit.
                     int mystringX = (int)(10 * m_rate * g.DpiX / m_dpi);
@@ -536,6 +537,7 @@ namespace LabelExpert
                         }
                     }
                     #endregion
+                    pen.Dispose();
                 }
                 #region 绘制文本
                 if (m_showText)

@@ -110,6 +110,7 @@ namespace LabelExpert
             objByteBitmap.Dispose();
             bm2.Dispose();
             g.Dispose();
+            p.Dispose();
             stream.Close();
             
         }
