@@ -159,6 +159,41 @@ namespace LabelExpert.Tests
             form.Close();
         }
 
+        /// <summary>
+        /// The other label program's clipboard record of a box at 400, 400 thousandths of an
+        /// inch, 800 wide and 400 high, followed by a kind that has no element here.
+        /// </summary>
+        [Fact]
+        public void AnotherProgramsPastedBoxIsAddedOnceAndAnUnknownKindEndsThePaste()
+        {
+            Designer designer = Host.Designer(out Form form);
+            MemoryStream data = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(data);
+            w.Write(new byte[] { 0x1a, 0x5b, 0x59, 0x01, 0, 0, 0, 0, 0, 0, 0 });
+            w.Write((short)7);
+            w.Write(Encoding.ASCII.GetBytes("BoxData"));
+            w.Write(400);
+            w.Write(400);
+            w.Write(new byte[55]);
+            w.Write(400);
+            w.Write(800);
+            w.Write((byte)12);
+            w.Write(new byte[19]);
+            w.Write((byte)5); // another element follows
+            w.Write(new byte[6]);
+            w.Write(new byte[] { 0xff, 0xff, 0x01, 0x00 });
+            w.Write((short)11);
+            w.Write(Encoding.ASCII.GetBytes("BcEAN13Data"));
+            w.Write(new byte[100]);
+            data.Position = 0;
+            Clipboard.SetData("Bar Tender Format", data);
+            Host.Click(designer, "btnPaste");
+            BaseElement box = designer.CavasObj.AllElements.Single();
+            Assert.IsType<RectangleElement>(box);
+            Assert.Equal(20.32f, box.Size.Width, 2);
+            form.Close();
+        }
+
         [Fact]
         public void TheRuleEditorChangesAPartOfTheElementsRule()
         {

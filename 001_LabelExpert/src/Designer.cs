@@ -1302,6 +1302,7 @@ namespace LabelExpert
                         fs1.Seek(n1 + bsearch.Length, SeekOrigin.Current);
                         sb.Append("\r\n");
                         sb.Append("后续控件类型不变：" + stype + "\r\n");
+                        pEle = this.GetElementByBartenderName(stype);
                     }
                     else
                     {
