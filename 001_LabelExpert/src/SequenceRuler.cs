@@ -271,30 +271,12 @@ namespace LabelExpert
         {
             Int32 start = 0;
             String s = "";
-            Boolean validated = true;
-            Int32 exist = 0;
-            for (int i = 0; i < m_listSN.Count; i++)
-            {
-                exist = exist + m_listSN[i].CurrentValue.Length;
-            }
-            for (int i = 0; i < m_listSN.Count; i++)
-            {
-                // Slices are cut by the current value lengths; text whose length is not their sum
-                // breaks the rule as a whole.
-                s = exist == str.Length ? str.Substring(start, m_listSN[i].CurrentValue.Length) : null;
-                validated = s != null && m_listSN[i].TryParse(s, false);
-                if (validated == false)
-                {
-                    XLFunctions.ShowMessage("2.文本值与定义的规则不匹配，请重新输入。\r\nThe value doesn't accord with the predefined rule.");
-                    // The loop stops at the first part that fails, so only one message is shown
-                    // and the rest of the parts are not tried.
-                    break;
-                }
-                start = start + s.Length;
-            }
-
+            // check cuts the slices by the current value lengths and refuses text of any other
+            // length; one message is shown, whichever part fails.
+            Boolean validated = check(str);
             if (!validated)
             {
+                XLFunctions.ShowMessage("2.文本值与定义的规则不匹配，请重新输入。\r\nThe value doesn't accord with the predefined rule.");
                 return validated;
             }
 
