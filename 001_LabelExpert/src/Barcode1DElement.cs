@@ -480,7 +480,10 @@ namespace LabelExpert
                 // 1, fits.
                 Bitmap bitmap = new Bitmap(t.Length * m_rate + 1, (int)((size.Height - fsize.Height) * m_dpi / g.DpiX) + 1);
                 if (this is Ean13Element)
+                {
+                    bitmap.Dispose();
                     bitmap = new Bitmap(t.Length * m_rate + 1, (int)(size.Height * m_dpi / g.DpiX) + 1);
+                }
                 // Records the actual bar height in millimetres, worked back from the bitmap height
                 // in dots.
                 m_barHeight = bitmap.Height / m_dpi * 25.4f;
@@ -600,6 +603,7 @@ namespace LabelExpert
                                 new RectangleF(rf.X, rf.Y, (float)t.Length * m_rate * g.DpiX / m_dpi - leftMargin, rf.Height), sf);
                         }
                     }
+                    sf.Dispose();
                 }
                 // Without text the bars are drawn here, except the 13-digit layout's, drawn above.
                 else if (!(this is Ean13Element))
@@ -613,6 +617,7 @@ namespace LabelExpert
             // Puts back the transform saved before the translate and rotate, so that later
             // elements are not drawn shifted or turned.
             g.Transform = mtxsave;
+            mtxsave.Dispose();
         }
         public override XmlElement ToXmlElement(XmlDocument xd)
         {

@@ -549,6 +549,7 @@ namespace LabelExpert
             PointF[] points = new PointF[] { new PointF(point.X - center.X, point.Y - center.Y) };
             PointF[] pfs = points;
             matrix.TransformPoints(pfs);
+            matrix.Dispose();
             return new PointF(center.X + pfs[0].X, center.Y + pfs[0].Y);
         }
 

@@ -730,7 +730,7 @@ namespace LabelExpert
                 PointF ptl = new System.Drawing.PointF(offsetLocation.X - offset, offsetLocation.Y - offset);
                 ptl = new PointF(-size.Width / 2 - offset, -size.Height / 2 - offset);
                 SizeF size2 = new System.Drawing.SizeF(size.Width + offset * 2, size.Height + offset * 2);
-                Pen pen = new System.Drawing.Pen(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(0, 255, 0)), 1);
+                Pen pen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(0, 255, 0), 1);
                 pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 
                 if (item.CornerType == BaseElement.numCornerType.TwoCorner)
@@ -745,6 +745,7 @@ namespace LabelExpert
                 {
                     g.DrawRectangle(pen, ptl.X, ptl.Y, size2.Width, size2.Height);
                 }
+                pen.Dispose();
             }
 
             for (int i = 0; i < m_corners.Count; i++)
@@ -4246,7 +4247,8 @@ namespace LabelExpert
             {
                 img.Save(fileName, System.Drawing.Imaging.ImageFormat.Bmp);
             }
-            g = null;
+            g.Dispose();
+            img.Dispose();
 
         }
 
@@ -4255,6 +4257,7 @@ namespace LabelExpert
             Bitmap img = new Bitmap((int)ToPixel(m_doc.DPI,m_doc.Size.Width) + 1, (int)ToPixel(m_doc.DPI,m_doc.Size.Height) + 1);
             if (m_doc.SelectedElements.Count == 1)
             {
+                img.Dispose();
                 img = new Bitmap((int)ToPixel(m_doc.DPI,m_doc.SelectedElements[0].Size.Width) + 1, (int)ToPixel(m_doc.DPI,m_doc.SelectedElements[0].Size.Height) + 1);
             }
             img.SetResolution(m_doc.DPI, m_doc.DPI);
@@ -4295,7 +4298,8 @@ namespace LabelExpert
             {
                 img.Save(fileName, System.Drawing.Imaging.ImageFormat.Bmp);
             }
-            g = null;
+            g.Dispose();
+            img.Dispose();
 
         }
         #endregion

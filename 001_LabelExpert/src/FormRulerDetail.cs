@@ -480,9 +480,7 @@ namespace LabelExpert
 		{
 			if (chkAllowChange.Checked) 
 			{
-				// The check uses the stored m_seq.DST, not the type currently picked in
-				// cboValueType.
-				Sequence.DataSourceType dst = m_seq.DST;
+				Sequence.DataSourceType dst = (Sequence.DataSourceType)(int.Parse(cboValueType.SelectedValue.ToString()));
 				if (dst == Sequence.DataSourceType.Refrence) 
 				{
 					XLFunctions.ShowMessage("当前子串类型为“引用共享变量”, 属性“允许打印前修改”无效。");

@@ -254,6 +254,8 @@ namespace LabelExpert
             objByteBitmap.Dispose();
             bm2.Dispose();
             g.Dispose();
+            b.Dispose();
+            sf.Dispose();
             stream.Close();
         }
 
@@ -311,6 +313,9 @@ namespace LabelExpert
             objByteBitmap.Dispose();
             bm2.Dispose();
             g.Dispose();
+            b.Dispose();
+            m.Dispose();
+            sf.Dispose();
             stream.Close();
 
         }

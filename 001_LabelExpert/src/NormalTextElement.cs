@@ -86,9 +86,11 @@ namespace LabelExpert
                 g.DrawString(m_text, n, brush,rect, format);
                 brush.Dispose();
                 n.Dispose();
+                format.Dispose();
             }
 
             g.Transform = oldm;
+            oldm.Dispose();
         }
 
         public override XmlElement ToXmlElement(XmlDocument xd)

@@ -67,11 +67,12 @@ namespace LabelExpert
             set
             {
                 m_unit = value;
+                Graphics g = this.CreateGraphics();
                 if (m_unit == GraphicsUnit.Millimeter)
                 {
                     // Pixels per millimetre at the screen's horizontal DPI. At 96 dpi that is 96 /
                     // 25.4 ≈ 3.78 px per tick, and every 10th tick is labelled.
-                    m_scaleLength = this.CreateGraphics().DpiX / 25.4f;
+                    m_scaleLength = g.DpiX / 25.4f;
                     m_qtyOfPerUnit = 10;//每10个刻度标一注
                     m_rateOfPerUnit = 1;
                 }
@@ -80,10 +81,11 @@ namespace LabelExpert
                     // Every unit other than Millimeter gets the inch scale: one tick per 1/16
                     // inch, 6 px at 96 dpi. Every 16th tick is labelled, and its tick count is
                     // divided by 16 to show whole inches.
-                    m_scaleLength = this.CreateGraphics().DpiX / 16;
+                    m_scaleLength = g.DpiX / 16;
                     m_rateOfPerUnit = 16;
                     m_qtyOfPerUnit = 16;
                 }
+                g.Dispose();
 
                 this.Refresh();
             }
@@ -138,6 +140,8 @@ namespace LabelExpert
             // Tick i stands for the value i + startval, so labels and tick lengths follow absolute
             // positions, not the tick count.
             int startval = (int)Math.Ceiling(m_startAxis);
+            SolidBrush brush = new SolidBrush(this.ForeColor);
+            Pen pen = new Pen(this.ForeColor, 1);
             if (!m_vertical)
             {
                 for (int h = 0; h < this.Width; h++)
@@ -153,7 +157,7 @@ namespace LabelExpert
                             tmp = i + startval;
                             // The label is centred horizontally on its tick, and integer division
                             // turns sixteenths into whole inches.
-                            g.DrawString((tmp / m_rateOfPerUnit).ToString(), this.Font, new SolidBrush(this.ForeColor), new PointF(h - this.CreateGraphics().MeasureString((tmp / m_rateOfPerUnit).ToString(), this.Font).Width  / 2, 0));
+                            g.DrawString((tmp / m_rateOfPerUnit).ToString(), this.Font, brush, new PointF(h - g.MeasureString((tmp / m_rateOfPerUnit).ToString(), this.Font).Width  / 2, 0));
                         }
                         else if ((i + startval) % 2 == 0)
                         {
@@ -164,7 +168,7 @@ namespace LabelExpert
                             // Odd ticks start 4 px lower than even ticks, so they are shorter.
                             iTmp = this.Height - 18;
                         }
-                        g.DrawLine(new Pen(this.ForeColor, 1), new Point(h, this.Height - iTmp), new Point(h, this.Height));
+                        g.DrawLine(pen, new Point(h, this.Height - iTmp), new Point(h, this.Height));
                         i++;
                     }
                 }
@@ -175,7 +179,7 @@ namespace LabelExpert
                     // StartAxis does not shift it.
                     shring = (m_currentValue * m_zoom) / 25.4f * g.DpiX;
                     iTmp = this.Height;
-                    g.DrawLine(new Pen(this.ForeColor, 1), new PointF(shring, this.Height - iTmp), new PointF(shring, this.Height));
+                    g.DrawLine(pen, new PointF(shring, this.Height - iTmp), new PointF(shring, this.Height));
                 }
 
             }
@@ -193,7 +197,7 @@ namespace LabelExpert
                             // 270° turn, x = -(h + width / 2) centres the text on row h.
                             // ResetTransform then restores the normal drawing for the tick lines.
                             g.RotateTransform(270);
-                            g.DrawString((tmp / m_rateOfPerUnit).ToString(), this.Font, new SolidBrush(this.ForeColor), -(h + this.CreateGraphics().MeasureString((tmp / m_rateOfPerUnit).ToString(), this.Font).Width / 2), 0);
+                            g.DrawString((tmp / m_rateOfPerUnit).ToString(), this.Font, brush, -(h + g.MeasureString((tmp / m_rateOfPerUnit).ToString(), this.Font).Width / 2), 0);
                             g.ResetTransform();
                         }
                         else if ((i + startval) % 2 == 0)
@@ -204,7 +208,7 @@ namespace LabelExpert
                         {
                             iTmp = this.Width-18;
                         }
-                        g.DrawLine(new Pen(this.ForeColor, 1), new Point(this.Width - iTmp, h), new Point(this.Width, h));
+                        g.DrawLine(pen, new Point(this.Width - iTmp, h), new Point(this.Width, h));
                         i++;
                     }
                 }
@@ -213,10 +217,12 @@ namespace LabelExpert
                 {
                     shring = (m_currentValue * m_zoom) / 25.4f * g.DpiX;
                     iTmp = this.Width;
-                    g.DrawLine(new Pen(this.ForeColor, 1), new PointF(this.Width - iTmp, shring), new PointF(this.Width, shring));
+                    g.DrawLine(pen, new PointF(this.Width - iTmp, shring), new PointF(this.Width, shring));
                 }
 
             }
+            brush.Dispose();
+            pen.Dispose();
 
         }
 

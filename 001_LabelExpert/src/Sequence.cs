@@ -966,7 +966,7 @@ namespace LabelExpert
             // AUTO stepping ignores the configured rule string. Each position is stepped within
             // its own set: digits if the character is a digit, otherwise uppercase letters. For
             // example "A9" becomes "B0" and "Z9" becomes "A0". m_ruleString is overwritten while
-            // this runs and is put back only at the end.
+            // this runs and is put back at the end, or before the mismatch is thrown.
             string ruleStringTemp = m_ruleString;
             string result = m_initValue;
             string NumberCharSets = "0123456789";
@@ -1006,6 +1006,7 @@ namespace LabelExpert
 
                 if (index == -1)//不存在
                 {
+                    m_ruleString = ruleStringTemp;
                     throw new Exception("规则字符串与初始值不匹配。");
                 }
 
