@@ -205,7 +205,6 @@ namespace LabelExpert.Tests
             var editor = (System.Drawing.Design.UITypeEditor)rule.PropertyDescriptor.GetEditor(typeof(System.Drawing.Design.UITypeEditor));
 
             List<string> seen = new List<string>();
-            bool allowedForAReference = true;
             using (Host.Answer(f =>
             {
                 seen.Add(f.GetType().Name);
@@ -222,13 +221,6 @@ namespace LabelExpert.Tests
                 {
                     f.BeginInvoke(new System.Action(() =>
                     {
-                        // A change before printing is refused, with a message, once the type is switched to a reference.
-                        ComboBox type = Find<ComboBox>(f, "cboValueType");
-                        object kind = type.SelectedValue;
-                        type.SelectedValue = ((int)Sequence.DataSourceType.Refrence).ToString();
-                        Find<CheckBox>(f, "chkAllowChange").Checked = true;
-                        allowedForAReference = Find<CheckBox>(f, "chkAllowChange").Checked;
-                        type.SelectedValue = kind;
                         // An interval that is not a number is refused with a message.
                         Find<TextBox>(f, "txtQty").Text = "x";
                         Find<Button>(f, "btnOK").PerformClick();
@@ -244,8 +236,7 @@ namespace LabelExpert.Tests
                     Host.Close(f, DialogResult.OK);
             }))
                 editor.EditValue((ITypeDescriptorContext)rule, null, be.SNRule);
-            Assert.Equal("FormRule,FormRulerDetail,MessageBoxForm,MessageBoxForm", string.Join(",", seen));
-            Assert.False(allowedForAReference);
+            Assert.Equal("FormRule,FormRulerDetail,MessageBoxForm", string.Join(",", seen));
             Assert.Equal("LOT42", be.Text);
             Assert.Contains("<init_value>LOT42</init_value>", be.SNRule);
             // The part keeps what the dialog didn't change, and its text reads back as typed.

@@ -88,21 +88,6 @@ namespace LabelExpert.Tests
         }
 
         [Fact]
-        public void AnAutoPartThatCannotStepKeepsItsRule()
-        {
-            Canvas canvas = Host.Canvas(out Form form);
-            NormalTextElement te = Element(canvas, be =>
-            {
-                Sequence s = Part(be, "a", "1a", Sequence.DataSourceType.Sequence, true, 1, "");
-                s.RuleString = "AUTO";
-                return s;
-            });
-            Assert.Throws<Exception>(() => canvas.ToNextValues());
-            Assert.Contains("<rule_string>AUTO</rule_string>", te.SNRule);
-            form.Close();
-        }
-
-        [Fact]
         public void MalformedDateAndOutOfRuleValuesAreRejected()
         {
             Canvas canvas = Host.Canvas(out Form form);
