@@ -316,11 +316,6 @@ namespace LabelExpert
                     }
 
                     // 旋转
-                    PointF pointF;
-                    if (m_rotation != 0)
-                    {
-                        pointF = Rotate(new PointF(this.Location.X + this.Height / 2f, this.Location.Y - this.Width / 2f), this.Location, m_rotation);
-                    }
                     // Only runs on a canvas and only when the angle is not a multiple of 360. It
                     // rotates the box centre about the location, then rotates back by the opposite
                     // angle from a corner offset that depends on the quarter turn. This moves
@@ -328,21 +323,20 @@ namespace LabelExpert
                     if (m_canvas != null && m_rotation % 360 != 0)
                     {
                         float angle = m_rotation;
-                        BaseElement ele = this;
-                        pointF = Rotate(new PointF(ele.Location.X + ele.Width / 2f, ele.Location.Y + ele.Height / 2f), ele.Location, angle);
+                        PointF pointF = Rotate(new PointF(this.Location.X + this.Width / 2f, this.Location.Y + this.Height / 2f), this.Location, angle);
                         if (angle % 360f == -180f || angle % 360f == 180f)
                         {
-                            pointF = Rotate(new PointF(pointF.X - ele.Width / 2f, pointF.Y - ele.Height / 2f), pointF, 0f - angle);
+                            pointF = Rotate(new PointF(pointF.X - this.Width / 2f, pointF.Y - this.Height / 2f), pointF, -angle);
                         }
                         else if (angle % 360f == -270f || angle % 360f == 90f)
                         {
-                            pointF = Rotate(new PointF(pointF.X - ele.Height / 2f, pointF.Y + ele.Width / 2f), pointF, 0f - angle);
+                            pointF = Rotate(new PointF(pointF.X - this.Height / 2f, pointF.Y + this.Width / 2f), pointF, -angle);
                         }
                         else
                         {
-                            pointF = Rotate(new PointF(pointF.X + ele.Height / 2f, pointF.Y - ele.Width / 2f), pointF, 0f - angle);
+                            pointF = Rotate(new PointF(pointF.X + this.Height / 2f, pointF.Y - this.Width / 2f), pointF, -angle);
                         }
-                        ele.Location = pointF;
+                        this.Location = pointF;
                     }
                 }
             }
@@ -402,7 +396,7 @@ namespace LabelExpert
             {
                 // The getter rounds to 0.1 mm and the setter stores the exact value. Writing back
                 // a value that was read can shift the position by up to 0.05 mm.
-                return (float)Math.Round((double)(this.m_location.X), 1);
+                return (float)Math.Round(this.m_location.X, 1);
             }
             set
             {
@@ -416,7 +410,7 @@ namespace LabelExpert
         {
             get
             {
-                return (float)Math.Round((double)(this.m_location.Y), 1);
+                return (float)Math.Round(this.m_location.Y, 1);
             }
             set
             {
@@ -431,7 +425,7 @@ namespace LabelExpert
             get
             {
                 // Width and Height round to 0.01 mm on read.
-                return (float)Math.Round((double)(this.m_size.Width), 2);
+                return (float)Math.Round(this.m_size.Width, 2);
             }
             set
             {
@@ -450,7 +444,7 @@ namespace LabelExpert
         {
             get
             {
-                return (float)Math.Round((double)(this.m_size.Height), 2);
+                return (float)Math.Round(this.m_size.Height, 2);
             }
             set
             {
@@ -547,10 +541,9 @@ namespace LabelExpert
             Matrix matrix = new Matrix();
             matrix.Rotate(angleInDegree);
             PointF[] points = new PointF[] { new PointF(point.X - center.X, point.Y - center.Y) };
-            PointF[] pfs = points;
-            matrix.TransformPoints(pfs);
+            matrix.TransformPoints(points);
             matrix.Dispose();
-            return new PointF(center.X + pfs[0].X, center.Y + pfs[0].Y);
+            return new PointF(center.X + points[0].X, center.Y + points[0].Y);
         }
 
         protected void CalcPath(PointF location, SizeF size, float borderWidth)
@@ -558,7 +551,7 @@ namespace LabelExpert
             PointF[] fs = new PointF[4];
             // Lines get one unit of extra room on the top and left so a thin line still has an
             // area that can be hit.
-            if ((object)this is LineElement)
+            if (this is LineElement)
             {
                 location.Y -= 1f;
                 size.Height += 1f;
@@ -572,42 +565,28 @@ namespace LabelExpert
             // For rectangles the path is a ten-point outline that runs around the outside and then
             // back along the inside edge. This forms a frame-shaped hit area, so clicking the
             // empty interior does not select the rectangle.
-            if ((object)this is RectangleElement)
+            if (this is RectangleElement)
             {
                 fs = new PointF[10];
                 float marginLine = borderWidth / 2f;
-                PointF pf = Rotate(centerPointF, new PointF(location.X - marginLine - marginPix, location.Y - marginLine - marginPix), m_rotation);
-                fs[0] = new PointF(pf.X, pf.Y);
-                pf = Rotate(centerPointF, new PointF(location.X + size.Width + marginLine + marginPix, location.Y - marginLine - marginPix), m_rotation);
-                fs[1] = new PointF(pf.X, pf.Y);
-                pf = Rotate(centerPointF, new PointF(location.X + size.Width + marginLine + marginPix, location.Y + size.Height + marginLine + marginPix), m_rotation);
-                fs[2] = new PointF(pf.X, pf.Y);
-                pf = Rotate(centerPointF, new PointF(location.X - marginLine - marginPix, location.Y + size.Height + marginLine + marginPix), m_rotation);
-                fs[3] = new PointF(pf.X, pf.Y);
-                pf = Rotate(centerPointF, new PointF(location.X - marginLine - marginPix, location.Y + marginLine + 1f), m_rotation);
-                fs[4] = new PointF(pf.X, pf.Y);
-                pf = Rotate(centerPointF, new PointF(location.X + marginLine + marginPix, location.Y + marginLine + 1f), m_rotation);
-                fs[5] = new PointF(pf.X, pf.Y);
-                pf = Rotate(centerPointF, new PointF(location.X + marginLine + marginPix, location.Y + size.Height - marginLine - marginPix), m_rotation);
-                fs[6] = new PointF(pf.X, pf.Y);
-                pf = Rotate(centerPointF, new PointF(location.X + size.Width - marginLine - marginPix, location.Y + size.Height - marginLine - marginPix), m_rotation);
-                fs[7] = new PointF(pf.X, pf.Y);
-                pf = Rotate(centerPointF, new PointF(location.X + size.Width - marginLine - marginPix, location.Y + marginLine + marginPix), m_rotation);
-                fs[8] = new PointF(pf.X, pf.Y);
-                pf = Rotate(centerPointF, new PointF(location.X - marginLine - marginPix, location.Y + marginLine + marginPix), m_rotation);
-                fs[9] = new PointF(pf.X, pf.Y);
+                fs[0] = Rotate(centerPointF, new PointF(location.X - marginLine - marginPix, location.Y - marginLine - marginPix), m_rotation);
+                fs[1] = Rotate(centerPointF, new PointF(location.X + size.Width + marginLine + marginPix, location.Y - marginLine - marginPix), m_rotation);
+                fs[2] = Rotate(centerPointF, new PointF(location.X + size.Width + marginLine + marginPix, location.Y + size.Height + marginLine + marginPix), m_rotation);
+                fs[3] = Rotate(centerPointF, new PointF(location.X - marginLine - marginPix, location.Y + size.Height + marginLine + marginPix), m_rotation);
+                fs[4] = Rotate(centerPointF, new PointF(location.X - marginLine - marginPix, location.Y + marginLine + 1f), m_rotation);
+                fs[5] = Rotate(centerPointF, new PointF(location.X + marginLine + marginPix, location.Y + marginLine + 1f), m_rotation);
+                fs[6] = Rotate(centerPointF, new PointF(location.X + marginLine + marginPix, location.Y + size.Height - marginLine - marginPix), m_rotation);
+                fs[7] = Rotate(centerPointF, new PointF(location.X + size.Width - marginLine - marginPix, location.Y + size.Height - marginLine - marginPix), m_rotation);
+                fs[8] = Rotate(centerPointF, new PointF(location.X + size.Width - marginLine - marginPix, location.Y + marginLine + marginPix), m_rotation);
+                fs[9] = Rotate(centerPointF, new PointF(location.X - marginLine - marginPix, location.Y + marginLine + marginPix), m_rotation);
             }
             else
             {
                 // Other elements use the rotated four-corner box as their hit area.
-                PointF pointF = Rotate(centerPointF, location, m_rotation);
-                fs[0] = new PointF(pointF.X, pointF.Y);
-                pointF = Rotate(centerPointF, new PointF(location.X + size.Width, location.Y), m_rotation);
-                fs[1] = new PointF(pointF.X, pointF.Y);
-                pointF = Rotate(centerPointF, new PointF(location.X + size.Width, location.Y + size.Height), m_rotation);
-                fs[2] = new PointF(pointF.X, pointF.Y);
-                pointF = Rotate(centerPointF, new PointF(location.X, location.Y + size.Height), m_rotation);
-                fs[3] = new PointF(pointF.X, pointF.Y);
+                fs[0] = Rotate(centerPointF, location, m_rotation);
+                fs[1] = Rotate(centerPointF, new PointF(location.X + size.Width, location.Y), m_rotation);
+                fs[2] = Rotate(centerPointF, new PointF(location.X + size.Width, location.Y + size.Height), m_rotation);
+                fs[3] = Rotate(centerPointF, new PointF(location.X, location.Y + size.Height), m_rotation);
             }
             if (m_pixelPath != null) m_pixelPath.Dispose();
             m_pixelPath = new GraphicsPath();
