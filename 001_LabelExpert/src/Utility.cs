@@ -91,18 +91,16 @@ namespace LabelExpert
         /// </summary>
         public void AddModule(Graphics g, RectangleF rect, float reduction)
         {
-            float f = rect.Width * (reduction / 200.0f);
-            float f2 = rect.Width - ((rect.Width * reduction) / 200.0f);
-            float ff = rect.Height / rect.Width;
-            float f3 = f * ff;
-            float f4 = f2 * ff;
-            RectangleF ef = new RectangleF();
-            ef.X = rect.X + f;
-            ef.Y = rect.Y + f3;
-            ef.Width = f2;
-            ef.Height = f4;
+            float inset = rect.Width * (reduction / 200.0f);
+            float width = rect.Width - ((rect.Width * reduction) / 200.0f);
+            float aspect = rect.Height / rect.Width;
+            RectangleF module = new RectangleF();
+            module.X = rect.X + inset;
+            module.Y = rect.Y + inset * aspect;
+            module.Width = width;
+            module.Height = width * aspect;
             SolidBrush brush = new SolidBrush(Color.Black);
-            g.FillRectangle(brush, ef);
+            g.FillRectangle(brush, module);
             brush.Dispose();
         }
 
@@ -200,15 +198,15 @@ namespace LabelExpert
         /// </summary>
         public void MakeBar(Graphics g, RectangleF rect, float reduction)
         {
-            float f = rect.Width * (reduction / 200.0f);
-            float f2 = rect.Width - ((rect.Width * reduction) / 200.0f);
-            RectangleF ef = new RectangleF();
-            ef.X = rect.X + f;
-            ef.Y = rect.Y;
-            ef.Width = f2;
-            ef.Height = rect.Height;
+            float inset = rect.Width * (reduction / 200.0f);
+            float width = rect.Width - ((rect.Width * reduction) / 200.0f);
+            RectangleF bar = new RectangleF();
+            bar.X = rect.X + inset;
+            bar.Y = rect.Y;
+            bar.Width = width;
+            bar.Height = rect.Height;
             SolidBrush brush = new SolidBrush(Color.Black);
-            g.FillRectangle(brush, ef);
+            g.FillRectangle(brush, bar);
             brush.Dispose();
         }
 
@@ -258,7 +256,7 @@ namespace LabelExpert
 
             byte[] bytes = e.GetBytes(srawdata);
             // Output is never longer than input, so a buffer of the input length is enough.
-            byte[] buffer2 = new byte[bytes.Length];
+            byte[] buffer = new byte[bytes.Length];
             int index = 0;
             for (int i = 0; i < bytes.Length; i++)
             {
@@ -267,25 +265,25 @@ namespace LabelExpert
                     // A tilde within the last three bytes is kept as a literal character.
                     if ((i + 3) < bytes.Length)
                     {
-                        char[] chArray = new char[] { (char)bytes[i + 1], (char)bytes[i + 2], (char)bytes[i + 3] };
-                        int num3;
+                        char[] digits = new char[] { (char)bytes[i + 1], (char)bytes[i + 2], (char)bytes[i + 3] };
+                        int code;
                         // AllowLeadingSign lets "~-12" parse as -12, which falls outside both
                         // accepted ranges and is dropped. Non-numeric text keeps the tilde, and
                         // the following bytes are processed normally.
-                        if (!int.TryParse(new string(chArray), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out num3))
+                        if (!int.TryParse(new string(digits), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out code))
                         {
-                            buffer2[index] = bytes[i];
+                            buffer[index] = bytes[i];
                             index++;
                             continue;
                         }
-                        if ((num3 > 0) && (num3 <= 0x7f))
+                        if ((code > 0) && (code <= 0x7f))
                         {
-                            buffer2[index] = (byte)(num3 & 0xff);
+                            buffer[index] = (byte)(code & 0xff);
                             index++;
                         }
-                        if (num3 == 999)
+                        if (code == 999)
                         {
-                            buffer2[index] = 0x86;
+                            buffer[index] = 0x86;
                             index++;
                         }
                         // Skip the three digits just consumed; the loop's own increment moves past
@@ -293,19 +291,19 @@ namespace LabelExpert
                         i += 3;
                         continue;
                     }
-                    buffer2[index] = bytes[i];
+                    buffer[index] = bytes[i];
                     index++;
                 }
                 else
                 {
-                    buffer2[index] = bytes[i];
+                    buffer[index] = bytes[i];
                     index++;
                 }
             }
-            byte[] destinationArray = new byte[index];
-            Array.Copy(buffer2, destinationArray, index);
+            byte[] result = new byte[index];
+            Array.Copy(buffer, result, index);
 
-            return destinationArray;
+            return result;
         }
 
         /// <summary>
