@@ -303,7 +303,7 @@ namespace LabelExpert.Tests
             {
                 using (Host.Answer(f =>
                 {
-                    ((FormPrintSetup)f).useComman.Checked = true;
+                    ((FormPrintSetup)f).useCommand.Checked = true;
                     Host.Close(f, DialogResult.OK);
                 }))
                     Host.Click(designer, "btnPrint");

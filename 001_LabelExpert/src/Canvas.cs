@@ -1057,7 +1057,7 @@ namespace LabelExpert
         /// <param name="point"></param>
         /// <param name="angleInDegree"></param>
         /// <returns></returns>
-        protected PointF Rotate1(PointF center, PointF point, float angleInDegree)
+        protected PointF UnrotatePoint(PointF center, PointF point, float angleInDegree)
         {
             System.Drawing.Drawing2D.Matrix m = new System.Drawing.Drawing2D.Matrix();
             m.Rotate(-angleInDegree);
@@ -1074,7 +1074,7 @@ namespace LabelExpert
         /// <param name="point"></param>
         /// <param name="angleInDegree"></param>
         /// <returns></returns>
-        protected PointF Rotate2(PointF center, PointF point, float angleInDegree)
+        protected PointF RotatePoint(PointF center, PointF point, float angleInDegree)
         {
             System.Drawing.Drawing2D.Matrix m = new System.Drawing.Drawing2D.Matrix();
             m.Rotate(angleInDegree);
@@ -1293,22 +1293,22 @@ namespace LabelExpert
                         case Corner.CornerPosition.MiddleLeft:
                             //左侧中心点旋转后的位置
                             ptCenter=new PointF(be.Location.X + be.Size.Width / 2, be.Location.Y + be.Size.Height / 2);
-                            ptTemp = this.Rotate2(ptCenter, be.Location, be.Rotation);
+                            ptTemp = this.RotatePoint(ptCenter, be.Location, be.Rotation);
                             //新的中心点坐标
                             ptCenter = new PointF(be.Location.X + be.Size.Width / 2 + realLength/2 * (float)Math.Cos(Math.PI * be.Rotation / 180),
                                                   be.Location.Y + be.Size.Height / 2 + realLength/2 * (float)Math.Sin(Math.PI * be.Rotation / 180));
                             ptTemp = new PointF(ptTemp.X + realLength * (float)Math.Cos(Math.PI * be.Rotation / 180), ptTemp.Y + realLength * (float)Math.Sin(Math.PI * be.Rotation / 180));
-                            ptTemp = this.Rotate1(ptCenter, ptTemp, be.Rotation);
+                            ptTemp = this.UnrotatePoint(ptCenter, ptTemp, be.Rotation);
                             be.Location = ptTemp;
                             be.Size = new SizeF(be.Size.Width - realLength, be.Size.Height);
                             break;
                         case Corner.CornerPosition.MiddleRight:
                             ptCenter = new PointF(be.Location.X + be.Size.Width / 2, be.Location.Y + be.Size.Height / 2);
-                            ptTemp = this.Rotate2(ptCenter, be.Location, be.Rotation);
+                            ptTemp = this.RotatePoint(ptCenter, be.Location, be.Rotation);
                             //新的中心点坐标
                             ptCenter = new PointF(be.Location.X + be.Size.Width / 2 + realLength / 2 * (float)Math.Cos(Math.PI * be.Rotation / 180),
                                                   be.Location.Y + be.Size.Height / 2 + realLength / 2 * (float)Math.Sin(Math.PI * be.Rotation / 180));
-                            ptTemp = this.Rotate1(ptCenter, ptTemp, be.Rotation);
+                            ptTemp = this.UnrotatePoint(ptCenter, ptTemp, be.Rotation);
                             be.Location = ptTemp;
                             be.Size = new SizeF(be.Size.Width + realLength, be.Size.Height);
                             break;
@@ -1528,8 +1528,7 @@ namespace LabelExpert
                     Assembly assembly = Assembly.GetExecutingAssembly();
                     //过程：先加载程序集 --> 然后返回Type --> 创建实例
                     //创建实例的过程：先获取构造器 --> 后构造实例
-                    object obj = assembly.CreateInstance("LabelExpert." + controlName);
-                    BaseElement baseElement = (BaseElement)(obj);
+                    BaseElement baseElement = (BaseElement)assembly.CreateInstance("LabelExpert." + controlName);
                     baseElement.FromXmlElement(xnlControl[i]);
                     baseElement.Container = this;
                     //如果是拷贝过来的，重新指向
@@ -1568,8 +1567,7 @@ namespace LabelExpert
             //标签剪贴
             else if (dt.GetDataPresent("Bar Tender Format"))
             {
-                object obj = Clipboard.GetData("Bar Tender Format");
-                MemoryStream fs = (MemoryStream)obj;
+                MemoryStream fs = (MemoryStream)Clipboard.GetData("Bar Tender Format");
                 GetBartenderElement(fs);
             }
             this.Invalidate();
@@ -1594,7 +1592,7 @@ namespace LabelExpert
         private void GetBartenderElement(MemoryStream fs1)
         {
             int find_offset = 250;//一般在此处之后，存在控件信息。
-            int pos, num;
+            int pos, len;
             byte[] bytes, strFont, var;
             bool hasSeq = false;
             int type, intValue;
@@ -1617,11 +1615,11 @@ namespace LabelExpert
             fs1.Seek(11, SeekOrigin.Current);
 
             //控件类型名称
-            num = 2;
-            bytes = new byte[num];
+            len = 2;
+            bytes = new byte[len];
             pos = fs1.Read(bytes, 0, bytes.Length);
-            num = BitConverter.ToInt16(bytes, 0);
-            bytes = new byte[num];
+            len = BitConverter.ToInt16(bytes, 0);
+            bytes = new byte[len];
             fs1.Read(bytes, 0, bytes.Length);
             str = GetString(bytes);
             sb.Append("控件类型：" + str + "\r\n");
@@ -1632,16 +1630,16 @@ namespace LabelExpert
             {
                 #region 坐标
                 //坐标信息，单位为千分之一英寸
-                num = 4;
-                bytes = new byte[num];
+                len = 4;
+                bytes = new byte[len];
                 pos = fs1.Read(bytes, 0, bytes.Length);
                 intValue = BitConverter.ToInt32(bytes, 0);
                 value = intValue * 25.4f / 1000.0f;
                 sb.Append("坐标（毫米）：" + value);
                 x = value;
 
-                num = 4;
-                bytes = new byte[num];
+                len = 4;
+                bytes = new byte[len];
                 pos = fs1.Read(bytes, 0, bytes.Length);
                 intValue = BitConverter.ToInt32(bytes, 0);
                 value = intValue * 25.4f / 1000.0f;
@@ -1666,8 +1664,8 @@ namespace LabelExpert
                 str = SkipOneVar(fs1);
                 fs1.Seek(6, SeekOrigin.Current);
 
-                num = 2;
-                bytes = new byte[num];
+                len = 2;
+                bytes = new byte[len];
                 pos = fs1.Read(bytes, 0, bytes.Length);
                 if (bytes[0] == 255 && bytes[1] == 255)
                 {
@@ -1679,8 +1677,8 @@ namespace LabelExpert
                 seqIndex = 0;
                 do
                 {
-                    num = 100;
-                    bytes = new byte[num];
+                    len = 100;
+                    bytes = new byte[len];
                     fs1.Read(bytes, 0, bytes.Length);
                     //0x01、“1”、0x07、“1”、“000000”、0x01、“1”
                     var = new byte[] {(byte)0x01,(byte)0x31,(byte)0x07,(byte)0x31,(byte)0x30,(byte)0x30,
@@ -1690,11 +1688,11 @@ namespace LabelExpert
                     {
                         break;
                     }
-                    fs1.Seek(-num, SeekOrigin.Current);
+                    fs1.Seek(-len, SeekOrigin.Current);
                     fs1.Seek(pos + 12, SeekOrigin.Current);
                     //序列选项标识字节
-                    num = 1;
-                    bytes = new byte[num];
+                    len = 1;
+                    bytes = new byte[len];
                     pos = fs1.Read(bytes, 0, bytes.Length);
 
                     if (bytes[0] == (int)0x01)
@@ -1710,8 +1708,8 @@ namespace LabelExpert
 
                     fs1.Seek(20, SeekOrigin.Current);
 
-                    num = 1;
-                    bytes = new byte[num];
+                    len = 1;
+                    bytes = new byte[len];
                     pos = fs1.Read(bytes, 0, bytes.Length);
                     type = 0;
                     if (hasSeq)
@@ -1744,11 +1742,11 @@ namespace LabelExpert
                     fs1.Seek(3, SeekOrigin.Current);
                     if (type == 6)//字符串信息
                     {
-                        num = 1;
-                        bytes = new byte[num];
+                        len = 1;
+                        bytes = new byte[len];
                         pos = fs1.Read(bytes, 0, bytes.Length);//长度字节  
-                        num = bytes[0];
-                        bytes = new byte[num];
+                        len = bytes[0];
+                        bytes = new byte[len];
                         pos = fs1.Read(bytes, 0, bytes.Length);
                         str = this.GetString(bytes);
                         sb.Append("序列字符串：" + str + "\r\n");
@@ -1761,8 +1759,8 @@ namespace LabelExpert
                         fs1.Seek(8, SeekOrigin.Current);
                     }
                     //Functions and Subs 这个字符串作为开始标记
-                    num = 1024;
-                    bytes = new byte[num];
+                    len = 1024;
+                    bytes = new byte[len];
                     fs1.Read(bytes, 0, bytes.Length);
                     var = System.Text.Encoding.Default.GetBytes("Functions and Subs");
                     pos = GetStartIndex(bytes, var, 0);
@@ -1771,13 +1769,13 @@ namespace LabelExpert
                         break;
                     }
 
-                    fs1.Seek(-num, SeekOrigin.Current);
+                    fs1.Seek(-len, SeekOrigin.Current);
                     fs1.Seek(pos - 1, SeekOrigin.Current);
                     str = SkipOneVar(fs1);
 
                     //发现有序列时，应为 SerializationPage ，没序列时应为 PromptOptionsPage
-                    num = 1024;
-                    bytes = new byte[num];
+                    len = 1024;
+                    bytes = new byte[len];
                     fs1.Read(bytes, 0, bytes.Length);
 
                     if (hasSeq)
@@ -1794,7 +1792,7 @@ namespace LabelExpert
                         break;
                     }
 
-                    fs1.Seek(-num, SeekOrigin.Current);
+                    fs1.Seek(-len, SeekOrigin.Current);
                     fs1.Seek(pos - 1, SeekOrigin.Current);
 
                     str = SkipOneVar(fs1);
@@ -1808,8 +1806,8 @@ namespace LabelExpert
 
                     fs1.Seek(2, SeekOrigin.Current);
 
-                    num = 4;
-                    bytes = new byte[num];
+                    len = 4;
+                    bytes = new byte[len];
                     pos = fs1.Read(bytes, 0, bytes.Length);
                     intValue = (int)BitConverter.ToUInt32(bytes, 0);
                     value = Math.Abs(intValue / 20f);
@@ -1817,8 +1815,8 @@ namespace LabelExpert
 
                     fs1.Seek(24, SeekOrigin.Current);
 
-                    num = 500;
-                    bytes = new byte[num];
+                    len = 500;
+                    bytes = new byte[len];
                     pos = fs1.Read(bytes, 0, bytes.Length);
                     //以00为字体名称的结束位置
                     for (int i = 0; i < pos; i++)
@@ -1917,8 +1915,8 @@ namespace LabelExpert
 
                 #region 控件字体信息
 
-                num = 4;
-                bytes = new byte[num];
+                len = 4;
+                bytes = new byte[len];
                 pos = fs1.Read(bytes, 0, bytes.Length);
                 intValue = (int)BitConverter.ToUInt32(bytes, 0);
                 value = Math.Abs(intValue / 20f);
@@ -1926,8 +1924,8 @@ namespace LabelExpert
                 controlFontsize = value;
 
                 fs1.Seek(24, SeekOrigin.Current);
-                num = 500;
-                bytes = new byte[num];
+                len = 500;
+                bytes = new byte[len];
                 pos = fs1.Read(bytes, 0, bytes.Length);
 
                 for (int i = 0; i < pos; i++)
@@ -1990,15 +1988,15 @@ namespace LabelExpert
                             //获取变量名
                             str = SkipOneVar(fs1);
 
-                            num = 100;
-                            bytes = new byte[num];
+                            len = 100;
+                            bytes = new byte[len];
                             fs1.Read(bytes, 0, bytes.Length);
 
                             var = new byte[]{(byte)255,(byte)255,(byte)1,(byte)0};
                             pos = GetStartIndex(bytes, var, 0);
                             if (pos > 0)
                             {
-                                fs1.Seek(-num, SeekOrigin.Current);
+                                fs1.Seek(-len, SeekOrigin.Current);
                                 fs1.Seek(pos + var.Length, SeekOrigin.Current);
                             }
                             else
@@ -2011,11 +2009,11 @@ namespace LabelExpert
                             fs1.Seek(3, SeekOrigin.Current);
                         }
                         //下个控件
-                        num = 2;
-                        bytes = new byte[num];
+                        len = 2;
+                        bytes = new byte[len];
                         pos = fs1.Read(bytes, 0, bytes.Length);
-                        num = BitConverter.ToInt16(bytes, 0);
-                        bytes = new byte[num];
+                        len = BitConverter.ToInt16(bytes, 0);
+                        bytes = new byte[len];
                         fs1.Read(bytes, 0, bytes.Length);
                         str = this.GetString(bytes);
                         name = str;
@@ -2043,14 +2041,14 @@ namespace LabelExpert
                 {
                     fs1.Seek(-500, SeekOrigin.Current);
                     fs1.Seek(pos, SeekOrigin.Current);
-                    num = 100;
-                    bytes = new byte[num];
+                    len = 100;
+                    bytes = new byte[len];
                     fs1.Read(bytes, 0, bytes.Length);
                     var = new byte[]{(byte)128};
                     pos = GetStartIndex(bytes, var, 0);
                     if (pos > 0)
                     {
-                        fs1.Seek(-num, SeekOrigin.Current);
+                        fs1.Seek(-len, SeekOrigin.Current);
                         fs1.Seek(pos + var.Length, SeekOrigin.Current);
                         sb.Append("\r\n");
                         sb.Append("后续控件类型不变：" + name + "\r\n");
@@ -2058,22 +2056,22 @@ namespace LabelExpert
                     }
                     else
                     {
-                        fs1.Seek(-num, SeekOrigin.Current);
-                        num = 100;
-                        bytes = new byte[num];
+                        fs1.Seek(-len, SeekOrigin.Current);
+                        len = 100;
+                        bytes = new byte[len];
                         fs1.Read(bytes, 0, bytes.Length);
                         var = new byte[]{(byte)255,(byte)255,(byte)1,(byte)0};
                         pos = GetStartIndex(bytes, var, 0);
                         if (pos > 0)
                         {
-                            fs1.Seek(-num, SeekOrigin.Current);
+                            fs1.Seek(-len, SeekOrigin.Current);
                             fs1.Seek(pos + var.Length, SeekOrigin.Current);
                             //下个控件
-                            num = 2;
-                            bytes = new byte[num];
+                            len = 2;
+                            bytes = new byte[len];
                             pos = fs1.Read(bytes, 0, bytes.Length);
-                            num = BitConverter.ToInt16(bytes, 0);
-                            bytes = new byte[num];
+                            len = BitConverter.ToInt16(bytes, 0);
+                            bytes = new byte[len];
                             fs1.Read(bytes, 0, bytes.Length);
                             str = this.GetString(bytes);
                             name = str;
@@ -2157,12 +2155,12 @@ namespace LabelExpert
         private string SkipOneVar(MemoryStream fs1)
         {
 
-            int pos, num;
+            int pos, len;
             byte[] bytes;
 
             //第一个字节为长度，之后为数据内容
-            num = 1;
-            bytes = new byte[num];
+            len = 1;
+            bytes = new byte[len];
             pos = fs1.Read(bytes, 0, bytes.Length);
             int intLen = bytes[0];
             bytes = new byte[intLen];
@@ -2368,10 +2366,10 @@ namespace LabelExpert
             return socket;
         }
 
-        private double getCurrentMillionSeconds() {
+        private double getCurrentMilliseconds() {
             DateTime datetime1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            double currentMillionSeconds = (DateTime.UtcNow - datetime1970).TotalMilliseconds;
-            return currentMillionSeconds;
+            double currentMilliseconds = (DateTime.UtcNow - datetime1970).TotalMilliseconds;
+            return currentMilliseconds;
         }
 
         /// <summary>
@@ -2648,12 +2646,12 @@ namespace LabelExpert
             }
         }
 
-        private Point getOffsetPoint(int lineIndex, int columnIndext, float labelHeight, float labelWidth, float lineDistance, float columnDistance, int columnsPerPage, int linesPerPage, float dpi)
+        private Point getOffsetPoint(int lineIndex, int columnIndex, float labelHeight, float labelWidth, float lineDistance, float columnDistance, int columnsPerPage, int linesPerPage, float dpi)
         {
             double f = dpi / 25.4;
             int x = (int)((labelWidth + columnDistance) * f);
             int y = (int)((labelHeight + lineDistance) * f);
-            int cIndex = (columnIndext - 1) % columnsPerPage;
+            int cIndex = (columnIndex - 1) % columnsPerPage;
             int lIndex = (lineIndex - 1) % linesPerPage;
             int offsetX = x * cIndex;
             int offsetY = y * lIndex;
@@ -3466,15 +3464,15 @@ namespace LabelExpert
         [ComVisible(true)]
         public bool OpenXML(string xmlStr)
         {
-            bool flag = false;
+            bool loaded = false;
             System.Xml.XmlDocument xd = new System.Xml.XmlDocument();
             xd.XmlResolver = null;
             typeClass = null;
             xd.LoadXml(xmlStr);
             undo.ReInit();
 
-            flag = LoadXMLDocument(xd);
-            if (!flag)
+            loaded = LoadXMLDocument(xd);
+            if (!loaded)
             {
                 return false;
             }
@@ -3493,15 +3491,15 @@ namespace LabelExpert
         /// <returns></returns>
         public bool OpenElbFile(string fileName)
         {
-            bool flag = false;
+            bool loaded = false;
             System.Xml.XmlDocument xd = new System.Xml.XmlDocument();
             xd.XmlResolver = null;
             typeClass = null;
             xd.Load(fileName);
             undo.ReInit();
             m_fileName = fileName;
-            flag = LoadXMLDocument(xd);
-            if (!flag)
+            loaded = LoadXMLDocument(xd);
+            if (!loaded)
             {
                 return false;
             }
@@ -3617,8 +3615,7 @@ namespace LabelExpert
                 System.Reflection.Assembly assembly = Assembly.GetExecutingAssembly();
                 //过程：先加载程序集 --> 然后返回Type --> 创建实例
                 //创建实例的过程：先获取构造器 --> 后构造实例
-                object obj = assembly.CreateInstance("LabelExpert." + strControlName);
-                be = (BaseElement)(obj);
+                be = (BaseElement)assembly.CreateInstance("LabelExpert." + strControlName);
 
                 be.Container = this;
                 be.FromXmlElement(xn3);
@@ -4454,7 +4451,7 @@ namespace LabelExpert
             this.m_pi = pi;
 
             //给PrintPage函数绑定事件，只要调用pd.Print(),就会调用PrintPage()函数
-            pd.PrintPage += new PrintPageEventHandler(pd_PrintPage2);
+            pd.PrintPage += new PrintPageEventHandler(pd_PrintDataTablePage);
             //文档的名称
             pd.DocumentName = "LabelExpert Documents";
 
@@ -4474,10 +4471,10 @@ namespace LabelExpert
             return "OK=OK";
         }
 
-        private void pd_PrintPage2(object sender, PrintPageEventArgs e)
+        private void pd_PrintDataTablePage(object sender, PrintPageEventArgs e)
         {
             Graphics g = e.Graphics;
-            printPage2(g);
+            printDataTablePage(g);
             m_pi.currentPage++;
             if (m_pi.currentPage * m_pi.RowsPerPage * m_pi.Columns < m_pi.Qty * m_pi.Copies)
             {
@@ -4497,7 +4494,7 @@ namespace LabelExpert
             }
         }
 
-        private void printPage2(Graphics g)
+        private void printDataTablePage(Graphics g)
         {
             try
             {

@@ -369,7 +369,7 @@ namespace LabelExpert
 
         }
 
-        private void btnEAN128_Click_1(object sender, EventArgs e)
+        private void btnEAN128_Click(object sender, EventArgs e)
         {
             EAN128Element c128 = new EAN128Element();
             c128.Size = new SizeF(40, 10);
@@ -464,11 +464,6 @@ namespace LabelExpert
             this.cvs.AddElement(c);
         }
 
-        private void btnEAN128_Click(object sender, EventArgs e)
-        {
-            EAN128Element c = new EAN128Element();
-        }
-
         private void btnCode11_Click(object sender, EventArgs e)
         {
             Code11Element c = new Code11Element();
@@ -538,10 +533,8 @@ namespace LabelExpert
         //转化条码标签邦定软件内容
         private void PasteBartender()
         {
-            //剪贴板中读取
-            Object obj = Clipboard.GetData("Bar Tender Format");
-            //object转为MemoryStream对象
-            MemoryStream fs = (MemoryStream)obj;
+            //剪贴板中读取，转为MemoryStream对象
+            MemoryStream fs = (MemoryStream)Clipboard.GetData("Bar Tender Format");
             GetBartenderElement(fs);
         }
         //MemoryStream获取对象
@@ -603,7 +596,7 @@ namespace LabelExpert
             fs1.Seek(11, SeekOrigin.Current);
             len = 2;
             bs1 = new byte[len];
-            int n1 = fs1.Read(bs1, 0, bs1.Length);
+            int pos = fs1.Read(bs1, 0, bs1.Length);
             // Reads a little-endian Int16 byte count for the type name that follows.
             len = (int)(BitConverter.ToInt16(bs1, 0));
             bs1 = new byte[len];
@@ -637,7 +630,7 @@ namespace LabelExpert
                 {//矩形邦定控件
                     len = 4;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = (int)(BitConverter.ToInt32(bs1, 0));
                     // Coordinates are stored in thousandths of an inch. For example, 1000 becomes
                     // 1000 × 25.4 / 1000 = 25.4 mm.
@@ -645,7 +638,7 @@ namespace LabelExpert
                     float x = fValue;
                     len = 4;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = (int)(BitConverter.ToInt32(bs1, 0));
                     fValue = n * 25.4f / 1000; sb.Append("," + fValue + "\r\n");
                     float y = fValue;
@@ -662,7 +655,7 @@ namespace LabelExpert
                     fs1.Seek(15, SeekOrigin.Current);
                     len = 1;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = bs1[0];
                     // The single byte is a count of UTF-16 characters, so the skip is n × 2 bytes.
                     // A count of 0 skips nothing.
@@ -673,7 +666,7 @@ namespace LabelExpert
                     fs1.Seek(3, SeekOrigin.Current);
                     len = 1;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = bs1[0];
                     if (n > 0)
                     {
@@ -682,7 +675,7 @@ namespace LabelExpert
                     fs1.Seek(3, SeekOrigin.Current);
                     len = 1;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = bs1[0];
                     if (n > 0)
                     {
@@ -692,7 +685,7 @@ namespace LabelExpert
                     fs1.Seek(3, SeekOrigin.Current);
                     len = 1;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = bs1[0];
                     if (n > 0)
                     {
@@ -701,7 +694,7 @@ namespace LabelExpert
                     fs1.Seek(3, SeekOrigin.Current);
                     len = 4;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = (int)(BitConverter.ToInt32(bs1, 0));
                     // Height is read before width, so the Size constructed below is (width,
                     // height) in that order.
@@ -710,13 +703,13 @@ namespace LabelExpert
 
                     len = 4;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = (int)(BitConverter.ToInt32(bs1, 0));
                     fValue = n * 25.4f / 1000; sb.Append("宽度（毫米）：" + fValue + "\r\n");
                     pEle.Size = new SizeF(fValue, heigth);
                     len = 1;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = bs1[0];
                     // The border width is one byte in thousandths of an inch. For example, 12
                     // becomes 0.3048 mm, and widths above 255 (about 6.5 mm) cannot occur.
@@ -728,7 +721,7 @@ namespace LabelExpert
                     fs1.Seek(8, SeekOrigin.Current);
                     len = 1;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = bs1[0];
                     sb.Append("位置参考点：" + n);
                     index = n;
@@ -736,20 +729,20 @@ namespace LabelExpert
                     fs1.Seek(14, SeekOrigin.Current);
                     len = 1;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = bs1[0];
                     // This is a length-prefixed UTF-16 string skipped as n × 2 bytes.
                     fs1.Seek(n * 2, SeekOrigin.Current);
                     fs1.Seek(35, SeekOrigin.Current);
                     len = 1;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = bs1[0];
                     fs1.Seek(n * 2, SeekOrigin.Current);
                     fs1.Seek(6, SeekOrigin.Current);
                     len = 1;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = bs1[0];
                     fValue = n * 25.4f / 1000; sb.Append("线条粗细：" + fValue);
                     pEle.BorderLineWidth = fValue;
@@ -757,28 +750,28 @@ namespace LabelExpert
 
                     len = 4;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = (int)(BitConverter.ToInt32(bs1, 0));
                     fValue = n * 25.4f / 1000; sb.Append("X1坐标（毫米）：" + fValue);
                     float x = fValue;
 
                     len = 4;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = (int)(BitConverter.ToInt32(bs1, 0));
                     fValue = n * 25.4f / 1000; sb.Append("Y1坐标（毫米）：" + fValue);
                     float y = fValue;
 
                     len = 4;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = (int)(BitConverter.ToInt32(bs1, 0));
                     fValue = n * 25.4f / 1000; sb.Append("X2坐标（毫米）：" + fValue);
                     float x2 = fValue;
 
                     len = 4;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = (int)(BitConverter.ToInt32(bs1, 0));
                     fValue = n * 25.4f / 1000; sb.Append("Y2坐标（毫米）：" + fValue);
                     float y2 = fValue;
@@ -808,13 +801,13 @@ namespace LabelExpert
                 {
                     len = 4;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = (int)(BitConverter.ToInt32(bs1, 0));
                     fValue = n * 25.4f / 1000; sb.Append("坐标（毫米）：" + fValue);
                     float x = fValue;
                     len = 4;
                     bs1 = new byte[len];
-                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                    pos = fs1.Read(bs1, 0, bs1.Length);
                     n = (int)(BitConverter.ToInt32(bs1, 0));
                     fValue = n * 25.4f / 1000; sb.Append("," + fValue + "\r\n");
                     float y = fValue;
@@ -877,7 +870,7 @@ namespace LabelExpert
                                 fs1.Seek(j + bsearch.Length, SeekOrigin.Current);
                                 len = 1;
                                 bs1 = new byte[len];
-                                n1 = fs1.Read(bs1, 0, bs1.Length);
+                                pos = fs1.Read(bs1, 0, bs1.Length);
                                 if (bs1[0] == 1)
                                 {//有序列性
                                     sb.Append("有序列选项\r\n");
@@ -894,7 +887,7 @@ namespace LabelExpert
                                 fs1.Seek(20, SeekOrigin.Current);
                                 len = 1;
                                 bs1 = new byte[len];
-                                n1 = fs1.Read(bs1, 0, bs1.Length);
+                                pos = fs1.Read(bs1, 0, bs1.Length);
                                 j = 0;
                                 if (hasSerial == 1)
                                 {
@@ -933,11 +926,11 @@ namespace LabelExpert
                                     fs1.Seek(3, SeekOrigin.Current);
                                     len = 1;
                                     bs1 = new byte[len];
-                                    n1 = fs1.Read(bs1, 0, bs1.Length);
+                                    pos = fs1.Read(bs1, 0, bs1.Length);
                                     len = (int)bs1[0];
                                     bs1 = new byte[len * 2];
-                                    n1 = fs1.Read(bs1, 0, bs1.Length);
-                                    s1 = GetString1(bs1);
+                                    pos = fs1.Read(bs1, 0, bs1.Length);
+                                    s1 = GetUnicodeString(bs1);
                                     sb.Append("序列字符串：" + s1 + "\r\n");
                                     fs1.Seek(12, SeekOrigin.Current);
                                 }
@@ -1016,11 +1009,11 @@ namespace LabelExpert
                                         fs1.Seek(-len, SeekOrigin.Current);
                                         fs1.Seek(j + bsearch.Length, SeekOrigin.Current);
                                         len = 1;
-                                        bs1 = new byte[len]; n1 = fs1.Read(bs1, 0, bs1.Length);
+                                        bs1 = new byte[len]; pos = fs1.Read(bs1, 0, bs1.Length);
                                         len = (int)bs1[0];
                                         bs1 = new byte[len * 2];
-                                        n1 = fs1.Read(bs1, 0, bs1.Length);
-                                        s1 = GetString1(bs1);
+                                        pos = fs1.Read(bs1, 0, bs1.Length);
+                                        s1 = GetUnicodeString(bs1);
                                         sb.Append("文本内容：" + s1 + "\r\n");
                                         sText += s1;
 
@@ -1030,52 +1023,52 @@ namespace LabelExpert
 
                                         fs1.Seek(4, SeekOrigin.Current);
                                         len = 1;
-                                        bs1 = new byte[len]; n1 = fs1.Read(bs1, 0, bs1.Length);
+                                        bs1 = new byte[len]; pos = fs1.Read(bs1, 0, bs1.Length);
                                         if (bs1[0] == 0)
                                         {//兼容八位字符控件
                                         }
                                         else
                                         {//兼容 语言文件 标签控件
-                                            // `n1` holds the byte count of the single-byte read
+                                            // `pos` holds the byte count of the single-byte read
                                             // just above (1 when the read succeeded), so this
                                             // skips one more byte.
-                                            fs1.Seek(n1, SeekOrigin.Current);
+                                            fs1.Seek(pos, SeekOrigin.Current);
                                         }
                                         fs1.Seek(3, SeekOrigin.Current);
                                         len = 4;
-                                        bs1 = new byte[len]; n1 = fs1.Read(bs1, 0, bs1.Length);
+                                        bs1 = new byte[len]; pos = fs1.Read(bs1, 0, bs1.Length);
                                         n = (int)BitConverter.ToUInt32(bs1, 0);
                                         // The font size is stored in twentieths of a point. For
                                         // example, 200 becomes 10 pt. Abs removes the sign.
                                         fValue = Math.Abs(n / 20.0f); sb.Append("字体大小：" + fValue + "\r\n");
                                         fs1.Seek(28, SeekOrigin.Current);
                                         len = 500;
-                                        bs1 = new byte[len]; n1 = fs1.Read(bs1, 0, bs1.Length);
+                                        bs1 = new byte[len]; pos = fs1.Read(bs1, 0, bs1.Length);
                                         // The font name is treated as ending at the first zero
                                         // byte within the 500-byte block.
-                                        for (n = 0; n < n1; n++)
+                                        for (n = 0; n < pos; n++)
                                         {
                                             if (bs1[n] == 0)
                                             {
-                                                n1 = n;
+                                                pos = n;
                                                 break;
                                             }
                                         }
-                                        bs2 = new byte[n1];
+                                        bs2 = new byte[pos];
                                         Array.Copy(bs1, 0, bs2, 0, bs2.Length);
-                                        s1 = GetString1(bs2);
+                                        s1 = GetUnicodeString(bs2);
                                         sb.Append("字体名称：" + s1 + "\r\n");
                                         // The horizontal text scale sits at fixed offset 77 of the
                                         // block, in tenths of a percent. For example, 1000 becomes
                                         // 100.
-                                        n1 = 77;
+                                        pos = 77;
                                         bs2 = new byte[2];
-                                        Array.Copy(bs1, n1, bs2, 0, bs2.Length);
+                                        Array.Copy(bs1, pos, bs2, 0, bs2.Length);
                                         n = (int)BitConverter.ToInt16(bs2, 0);
                                         fValue = n / 10.0f; sb.Append("缩放比例：" + fValue + "\r\n");
 
-                                        n1 += 27;
-                                        n = bs1[n1];//检查选项是否存在
+                                        pos += 27;
+                                        n = bs1[pos];//检查选项是否存在
                                         bool isOK = false;//字体数据是否正确处理
                                         // A 0xff byte at offset 104 means a regular settings block
                                         // follows. Any other value is treated as the start of
@@ -1084,15 +1077,15 @@ namespace LabelExpert
                                         {
                                             if (stype.StartsWith("Bc"))
                                             {
-                                                n1 += 5;
-                                                n = BitConverter.ToInt16(bs1, n1);
+                                                pos += 5;
+                                                n = BitConverter.ToInt16(bs1, pos);
                                                 // The module width is in hundred-thousandths of an
                                                 // inch. For example, 1000 becomes 0.254 mm. The bar
                                                 // height uses thousandths of an inch.
                                                 fValue = n * 25.4f / 100000; sb.Append("条码线宽：" + fValue + "\r\n");
                                                 hRate = fValue;
-                                                n1 += 6;
-                                                n = BitConverter.ToInt16(bs1, n1);
+                                                pos += 6;
+                                                n = BitConverter.ToInt16(bs1, pos);
                                                 fValue = n * 25.4f / 1000; sb.Append("条码高度：" + fValue + "\r\n");
                                                 vRate = fValue;
                                             }
@@ -1104,7 +1097,7 @@ namespace LabelExpert
                                             // The stream is rewound to the start of the 500-byte
                                             // block, then positioned just after the checked byte.
                                             fs1.Seek(-500, SeekOrigin.Current);
-                                            fs1.Seek(n1 + 1, SeekOrigin.Current);
+                                            fs1.Seek(pos + 1, SeekOrigin.Current);
                                             // A placeholder fixed-value sequence is added for the
                                             // next segment, and snIndex advances so the next flag
                                             // write targets it.
@@ -1116,7 +1109,7 @@ namespace LabelExpert
                                             bool isMatch = false;
                                             // The end of the settings block is found as the first
                                             // run of 16 bytes that are all 0xff.
-                                            for (j = n1; j < bs1.Length - 16; j++)
+                                            for (j = pos; j < bs1.Length - 16; j++)
                                             {
                                                 isMatch = false;
                                                 if (bs1[j] == 0xff)
@@ -1132,7 +1125,7 @@ namespace LabelExpert
                                                 }
                                                 if (isMatch)
                                                 {
-                                                    n1 = j;
+                                                    pos = j;
                                                     break;
                                                 }
                                             }
@@ -1142,7 +1135,7 @@ namespace LabelExpert
                                                 // is where the element-level font data read below is
                                                 // expected.
                                                 fs1.Seek(-500, SeekOrigin.Current);
-                                                fs1.Seek(n1 + 16, SeekOrigin.Current);
+                                                fs1.Seek(pos + 16, SeekOrigin.Current);
                                                 fs1.Seek(76, SeekOrigin.Current);
                                             }
                                             break;
@@ -1154,33 +1147,33 @@ namespace LabelExpert
                         pEle.Text = sText;
                         //处理字体设置
                         len = 4;
-                        bs1 = new byte[len]; n1 = fs1.Read(bs1, 0, bs1.Length);
+                        bs1 = new byte[len]; pos = fs1.Read(bs1, 0, bs1.Length);
                         n = (int)BitConverter.ToUInt32(bs1, 0);
                         fValue = Math.Abs(n / 20.0f); sb.Append("控件字体大小：" + fValue + "\r\n");
                         float ftSize = fValue;
                         fs1.Seek(28, SeekOrigin.Current);
                         len = 500;
-                        bs1 = new byte[len]; n1 = fs1.Read(bs1, 0, bs1.Length);
-                        for (n = 0; n < n1; n++)
+                        bs1 = new byte[len]; pos = fs1.Read(bs1, 0, bs1.Length);
+                        for (n = 0; n < pos; n++)
                         {
                             if (bs1[n] == 0)
                             {
-                                n1 = n;
+                                pos = n;
                                 break;
                             }
                         }
-                        bs2 = new byte[n1];
+                        bs2 = new byte[pos];
                         Array.Copy(bs1, 0, bs2, 0, bs2.Length);
-                        s1 = GetString1(bs2);
+                        s1 = GetUnicodeString(bs2);
                         sb.Append("控件字体名称：" + s1 + "\r\n");
                         string ftName = s1;
                         //字体大小不符合规律，跳过
                         if (ftSize <= 0)
                             return;
                         pEle.Font = new Font(ftName, ftSize);
-                        n1 = 77;
+                        pos = 77;
                         bs2 = new byte[2];
-                        Array.Copy(bs1, n1, bs2, 0, bs2.Length);
+                        Array.Copy(bs1, pos, bs2, 0, bs2.Length);
                         n = (int)BitConverter.ToInt16(bs2, 0);
                         fValue = n / 10.0f; sb.Append("控件缩放比例：" + fValue + "\r\n");
                         if (pEle is NoWrapTextElement)
@@ -1211,12 +1204,12 @@ namespace LabelExpert
                     // The tag byte sits 35 bytes past the last offset used in the font block. A
                     // tag of 128 means another element of the same type follows, and a tag of 0
                     // ends the label.
-                    n1 += 35;
-                    n = (int)(bs1[n1]);
+                    pos += 35;
+                    n = (int)(bs1[pos]);
                     if (n == nTextElementTag)
                     {
                         fs1.Seek(-500, SeekOrigin.Current);
-                        fs1.Seek(n1 + 1, SeekOrigin.Current);
+                        fs1.Seek(pos + 1, SeekOrigin.Current);
                         sb.Append("\r\n");
                         sb.Append("后续控件类型不变：" + stype + "\r\n");
                         pEle = this.GetElementByBartenderName(stype);
@@ -1229,7 +1222,7 @@ namespace LabelExpert
                     {
                         //下一个元素 
                         fs1.Seek(-500, SeekOrigin.Current);
-                        fs1.Seek(n1, SeekOrigin.Current);
+                        fs1.Seek(pos, SeekOrigin.Current);
                         // Tag 14 is followed by a length-prefixed block that is skipped before the
                         // next element marker is searched for.
                         if (n == 14)
@@ -1239,11 +1232,11 @@ namespace LabelExpert
                             bs1 = new byte[len];
                             fs1.Read(bs1, 0, bs1.Length);
                             bsearch = new byte[4] { 0xff, 0xff, 0x01, 0x00 };
-                            n1 = GetStartIndex(bs1, bsearch, 0);
-                            if (n1 > 0)
+                            pos = GetStartIndex(bs1, bsearch, 0);
+                            if (pos > 0)
                             {
                                 fs1.Seek(-100, SeekOrigin.Current);
-                                fs1.Seek(n1 + bsearch.Length, SeekOrigin.Current);
+                                fs1.Seek(pos + bsearch.Length, SeekOrigin.Current);
                             }
                             else
                             {
@@ -1257,7 +1250,7 @@ namespace LabelExpert
 
                         len = 2;
                         bs1 = new byte[len];
-                        n1 = fs1.Read(bs1, 0, bs1.Length);
+                        pos = fs1.Read(bs1, 0, bs1.Length);
                         len = (int)(BitConverter.ToInt16(bs1, 0));
                         bs1 = new byte[len];
                         fs1.Read(bs1, 0, bs1.Length);
@@ -1289,17 +1282,17 @@ namespace LabelExpert
                 {
                     // 对象的大小
                     fs1.Seek(-500, SeekOrigin.Current);
-                    fs1.Seek(n1, SeekOrigin.Current);
+                    fs1.Seek(pos, SeekOrigin.Current);
                     len = 100;
                     bs1 = new byte[len]; fs1.Read(bs1, 0, bs1.Length);
                     // A 0x80 byte within the next 100 bytes is taken to mean another barcode of
                     // the same type. Note that a match at position 0 is treated as not found.
                     bsearch = new byte[] { 0x80 };
-                    n1 = GetStartIndex(bs1, bsearch, 0);
-                    if (n1 > 0)
+                    pos = GetStartIndex(bs1, bsearch, 0);
+                    if (pos > 0)
                     {
                         fs1.Seek(-100, SeekOrigin.Current);
-                        fs1.Seek(n1 + bsearch.Length, SeekOrigin.Current);
+                        fs1.Seek(pos + bsearch.Length, SeekOrigin.Current);
                         sb.Append("\r\n");
                         sb.Append("后续控件类型不变：" + stype + "\r\n");
                         pEle = this.GetElementByBartenderName(stype);
@@ -1311,14 +1304,14 @@ namespace LabelExpert
                         len = 100;
                         bs1 = new byte[len]; fs1.Read(bs1, 0, bs1.Length);
                         bsearch = new byte[4] { 0xff, 0xff, 0x01, 0x00 };
-                        n1 = GetStartIndex(bs1, bsearch, 0);
-                        if (n1 > 0)
+                        pos = GetStartIndex(bs1, bsearch, 0);
+                        if (pos > 0)
                         {
                             fs1.Seek(-100, SeekOrigin.Current);
-                            fs1.Seek(n1 + bsearch.Length, SeekOrigin.Current);
+                            fs1.Seek(pos + bsearch.Length, SeekOrigin.Current);
                             len = 2;
                             bs1 = new byte[len];
-                            n1 = fs1.Read(bs1, 0, bs1.Length);
+                            pos = fs1.Read(bs1, 0, bs1.Length);
                             len = (int)(BitConverter.ToInt16(bs1, 0));
                             bs1 = new byte[len];
                             fs1.Read(bs1, 0, bs1.Length);
@@ -1374,16 +1367,16 @@ namespace LabelExpert
 
                         //下一个元素 
                         len = 100;
-                        bs1 = new byte[len]; n1 = fs1.Read(bs1, 0, bs1.Length);
+                        bs1 = new byte[len]; pos = fs1.Read(bs1, 0, bs1.Length);
                         bsearch = new byte[4] { 0xff, 0xff, 0x01, 0x00 };
-                        n1 = GetStartIndex(bs1, bsearch, 0);
-                        if (n1 > 0)
+                        pos = GetStartIndex(bs1, bsearch, 0);
+                        if (pos > 0)
                         {
                             fs1.Seek(-100, SeekOrigin.Current);
-                            fs1.Seek(n1 + bsearch.Length, SeekOrigin.Current);
+                            fs1.Seek(pos + bsearch.Length, SeekOrigin.Current);
                             len = 2;
                             bs1 = new byte[len];
-                            n1 = fs1.Read(bs1, 0, bs1.Length);
+                            pos = fs1.Read(bs1, 0, bs1.Length);
                             len = (int)(BitConverter.ToInt16(bs1, 0));
                             bs1 = new byte[len];
                             fs1.Read(bs1, 0, bs1.Length);
@@ -1439,13 +1432,13 @@ namespace LabelExpert
                         fs1.Seek(-19, SeekOrigin.Current);
                         //下一个元素 
                         len = 100;
-                        bs1 = new byte[len]; n1 = fs1.Read(bs1, 0, bs1.Length);
+                        bs1 = new byte[len]; pos = fs1.Read(bs1, 0, bs1.Length);
                         bsearch = new byte[4] { 0xff, 0xff, 0x01, 0x00 };
-                        n1 = GetStartIndex(bs1, bsearch, 0);
-                        if (n1 > 0)
+                        pos = GetStartIndex(bs1, bsearch, 0);
+                        if (pos > 0)
                         {
                             fs1.Seek(-100, SeekOrigin.Current);
-                            fs1.Seek(n1 + bsearch.Length, SeekOrigin.Current);
+                            fs1.Seek(pos + bsearch.Length, SeekOrigin.Current);
                         }
                         else
                         {
@@ -1453,7 +1446,7 @@ namespace LabelExpert
                         }
                         len = 2;
                         bs1 = new byte[len];
-                        n1 = fs1.Read(bs1, 0, bs1.Length);
+                        pos = fs1.Read(bs1, 0, bs1.Length);
                         len = (int)(BitConverter.ToInt16(bs1, 0));
                         bs1 = new byte[len];
                         fs1.Read(bs1, 0, bs1.Length);
@@ -1582,7 +1575,7 @@ namespace LabelExpert
             // differently on another system locale.
             return Encoding.Default.GetString(b);
         }
-        private string GetString1(byte[] b)
+        private string GetUnicodeString(byte[] b)
         {
             // The input is treated as UTF-16 little-endian, so an odd byte count drops the last
             // byte.
@@ -1822,8 +1815,8 @@ namespace LabelExpert
                 // 100 ≈ 314.
                 pd.DefaultPageSettings.PaperSize = new PaperSize("Label Expert", (int)(paperwidth / 25.4 * 100), (int)(paperheigth / 25.4 * 100));
 
-                bool useComman = frm.useComman.Checked;
-                if (useComman)
+                bool useCommand = frm.useCommand.Checked;
+                if (useCommand)
                 {
                     cvs.PrintOut("SATO", pinfo);
                 }
@@ -2286,7 +2279,7 @@ namespace LabelExpert
             this.panel2 = new System.Windows.Forms.Panel();
             this.label1 = new System.Windows.Forms.Label();
             this.textBox1 = new System.Windows.Forms.TextBox();
-            this.toolRorate = new System.Windows.Forms.ToolStrip();
+            this.toolRotate = new System.Windows.Forms.ToolStrip();
             this.toolStripSeparator9 = new System.Windows.Forms.ToolStripSeparator();
             this.btnAlignLeft = new System.Windows.Forms.ToolStripButton();
             this.btnAlignRight = new System.Windows.Forms.ToolStripButton();
@@ -2384,7 +2377,7 @@ namespace LabelExpert
             this.tlp.SuspendLayout();
             this.panel1.SuspendLayout();
             this.panel2.SuspendLayout();
-            this.toolRorate.SuspendLayout();
+            this.toolRotate.SuspendLayout();
             this.splitMain.Panel1.SuspendLayout();
             this.splitMain.Panel2.SuspendLayout();
             this.splitMain.SuspendLayout();
@@ -2413,7 +2406,7 @@ namespace LabelExpert
             // 
             this.splitContainer1.Panel2.Controls.Add(this.textBox1);
             this.splitContainer1.Panel2.Controls.Add(this.prop);
-            this.splitContainer1.Panel2.Controls.Add(this.toolRorate);
+            this.splitContainer1.Panel2.Controls.Add(this.toolRotate);
             this.splitContainer1.Size = new System.Drawing.Size(1122, 726);
             this.splitContainer1.SplitterDistance = 887;
             this.splitContainer1.TabIndex = 12;
@@ -2506,14 +2499,14 @@ namespace LabelExpert
             this.textBox1.Visible = false;
             this.textBox1.DoubleClick += new System.EventHandler(this.textBox1_DoubleClick);
             // 
-            // toolRorate
+            // toolRotate
             // 
-            this.toolRorate.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(159)))), ((int)(((byte)(216)))), ((int)(((byte)(246)))));
-            this.toolRorate.Dock = System.Windows.Forms.DockStyle.Left;
-            this.toolRorate.GripMargin = new System.Windows.Forms.Padding(0);
-            this.toolRorate.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-            this.toolRorate.ImageScalingSize = new System.Drawing.Size(28, 28);
-            this.toolRorate.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolRotate.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(159)))), ((int)(((byte)(216)))), ((int)(((byte)(246)))));
+            this.toolRotate.Dock = System.Windows.Forms.DockStyle.Left;
+            this.toolRotate.GripMargin = new System.Windows.Forms.Padding(0);
+            this.toolRotate.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.toolRotate.ImageScalingSize = new System.Drawing.Size(28, 28);
+            this.toolRotate.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripSeparator9,
             this.btnAlignLeft,
             this.btnAlignRight,
@@ -2535,12 +2528,12 @@ namespace LabelExpert
             this.btnRotateRight1,
             this.toolStripSeparator12,
             this.btnRotateLabel});
-            this.toolRorate.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.VerticalStackWithOverflow;
-            this.toolRorate.Location = new System.Drawing.Point(0, 0);
-            this.toolRorate.Name = "toolRorate";
-            this.toolRorate.Size = new System.Drawing.Size(37, 726);
-            this.toolRorate.TabIndex = 2;
-            this.toolRorate.Text = "标签元素";
+            this.toolRotate.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.VerticalStackWithOverflow;
+            this.toolRotate.Location = new System.Drawing.Point(0, 0);
+            this.toolRotate.Name = "toolRotate";
+            this.toolRotate.Size = new System.Drawing.Size(37, 726);
+            this.toolRotate.TabIndex = 2;
+            this.toolRotate.Text = "标签元素";
             // 
             // toolStripSeparator9
             // 
@@ -3462,7 +3455,7 @@ namespace LabelExpert
             this.btnEAN128.Name = "btnEAN128";
             this.btnEAN128.Size = new System.Drawing.Size(199, 42);
             this.btnEAN128.Text = "EAN128";
-            this.btnEAN128.Click += new System.EventHandler(this.btnEAN128_Click_1);
+            this.btnEAN128.Click += new System.EventHandler(this.btnEAN128_Click);
             // 
             // Designer
             // 
@@ -3483,8 +3476,8 @@ namespace LabelExpert
             this.tlp.PerformLayout();
             this.panel1.ResumeLayout(false);
             this.panel2.ResumeLayout(false);
-            this.toolRorate.ResumeLayout(false);
-            this.toolRorate.PerformLayout();
+            this.toolRotate.ResumeLayout(false);
+            this.toolRotate.PerformLayout();
             this.splitMain.Panel1.ResumeLayout(false);
             this.splitMain.Panel2.ResumeLayout(false);
             this.splitMain.ResumeLayout(false);
@@ -3530,7 +3523,7 @@ namespace LabelExpert
         private System.Windows.Forms.ToolStripButton btnMoveMode;
         private System.Windows.Forms.SplitContainer splitContainer1;
         private FilteredPropertyGrid prop;
-        private System.Windows.Forms.ToolStrip toolRorate;
+        private System.Windows.Forms.ToolStrip toolRotate;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator9;
         private System.Windows.Forms.ToolStripButton btnAlignTop;
         private System.Windows.Forms.ToolStripButton btnAlignBottom;

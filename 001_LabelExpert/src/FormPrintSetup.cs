@@ -16,7 +16,7 @@ namespace LabelExpert
         public PrintDialog m_dlg = new PrintDialog();
         public TextBox HOffsetText = new TextBox { Text = "0" };
         public TextBox VOffsetText = new TextBox { Text = "0" };
-        public CheckBox useComman = new CheckBox { Text = "以打印机指令打印", AutoSize = true };
+        public CheckBox useCommand = new CheckBox { Text = "以打印机指令打印", AutoSize = true };
         private ComboBox cboPrinter = new ComboBox();
         private NumericUpDown nudQty = new NumericUpDown { Minimum = 1, Maximum = 100000, Value = 1 };
 
@@ -39,8 +39,8 @@ namespace LabelExpert
             AddRow("打印数量", nudQty, 40);
             AddRow("水平偏移(毫米)", HOffsetText, 70);
             AddRow("垂直偏移(毫米)", VOffsetText, 100);
-            useComman.Location = new Point(10, 132);
-            this.Controls.Add(useComman);
+            useCommand.Location = new Point(10, 132);
+            this.Controls.Add(useCommand);
             Button btnOK = new Button { Text = "打印", DialogResult = DialogResult.OK, Location = new Point(150, 170) };
             Button btnCancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel, Location = new Point(235, 170) };
             btnOK.Click += new EventHandler(btnOK_Click);
