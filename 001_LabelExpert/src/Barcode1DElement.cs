@@ -258,33 +258,33 @@ namespace LabelExpert
         {
             string output = "";
             t = t.ToLower();
-            int n1 = 0;
-            int n2 = 0;
+            int narrow = 0;
+            int wide = 0;
             #region switch 1
             // This overload handles fractional ratios by scaling both widths. For example, N_5_2
             // gives a narrow element of 2 modules and a wide one of 5. N_2 and N_3 are not listed,
-            // so n1 and n2 stay at 0 and the result is an empty string.
+            // so narrow and wide stay at 0 and the result is an empty string.
             switch (narrowRate)
             {
                 case numNarrowRatio.N_5_2:
-                    n1 = 2;
-                    n2 = 5;
+                    narrow = 2;
+                    wide = 5;
                     break;
                 case numNarrowRatio.N_7_3:
-                    n1 = 3;
-                    n2 = 7;
+                    narrow = 3;
+                    wide = 7;
                     break;
                 case numNarrowRatio.N_8_3:
-                    n1 = 3;
-                    n2 = 8;
+                    narrow = 3;
+                    wide = 8;
                     break;
                 case numNarrowRatio.N_9_4:
-                    n1 = 4;
-                    n2 = 9;
+                    narrow = 4;
+                    wide = 9;
                     break;
                 case numNarrowRatio.N_11_4:
-                    n1 = 4;
-                    n2 = 11;
+                    narrow = 4;
+                    wide = 11;
                     break;
             }
             #endregion
@@ -294,14 +294,14 @@ namespace LabelExpert
                 {
                     if (t[i] == 'n')
                     {
-                        for (int j = 0; j < n1; j++)
+                        for (int j = 0; j < narrow; j++)
                         {
                             output += "1";
                         }
                     }
                     else if (t[i] == 'w')
                     {
-                        for (int j = 0; j < n2; j++)
+                        for (int j = 0; j < wide; j++)
                         {
                             output += '1';
                         }
@@ -311,14 +311,14 @@ namespace LabelExpert
                 {
                     if (t[i] == 'n')
                     {
-                        for (int j = 0; j < n1; j++)
+                        for (int j = 0; j < narrow; j++)
                         {
                             output += "0";
                         }
                     }
                     else if (t[i] == 'w')
                     {
-                        for (int j = 0; j < n2; j++)
+                        for (int j = 0; j < wide; j++)
                         {
                             output += '0';
                         }

@@ -36,29 +36,29 @@ namespace LabelExpert
             int mSum = 0;
             char checkChar = '0';
 
-            String str1 = TildeCodes(str);
-            String str2 = MaskFilter(str1, CHARSET_NUMERIC);
+            String decoded = TildeCodes(str);
+            String digits = MaskFilter(decoded, CHARSET_NUMERIC);
             String fBuf = Code25Start;
 
 
-            str = str2;
+            str = digits;
             demoStr = "Start :" + Code25Start + '\u0080';
 
             // Weights run from the rightmost digit: 3, 1, 3, and so on. For "123": 3*3 + 2*1 + 1*3
             // = 14.
-            for (int i = 0; i < str2.Length; i++)
+            for (int i = 0; i < digits.Length; i++)
             {
                 if ((i % 2 == 0))
                 {
-                    mSum += 3 * (str2[str2.Length - i - 1] - '0');
+                    mSum += 3 * (digits[digits.Length - i - 1] - '0');
                 }
                 else
                 {
-                    mSum += (str2[str2.Length - i - 1] - '0');
+                    mSum += (digits[digits.Length - i - 1] - '0');
                 }
 
-                fBuf += codeTobinary(Code25MapTable[str2[i] - '0']);
-                demoStr = demoStr + str2[i] + ":" + codeTobinary(Code25MapTable[str2[i] - '0']) + '\u0080';
+                fBuf += codeTobinary(Code25MapTable[digits[i] - '0']);
+                demoStr = demoStr + digits[i] + ":" + codeTobinary(Code25MapTable[digits[i] - '0']) + '\u0080';
             }
 
             // 14 % 10 = 4, so the check digit is 10 - 4 = 6. A sum ending in 0 gives check digit

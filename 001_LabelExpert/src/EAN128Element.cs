@@ -952,16 +952,16 @@ namespace LabelExpert
             allValue = r0.Replace(value, "").TrimStart('0');
             if (allValue.Contains(".")) allValue = allValue.TrimEnd('0');
 
-            string[] sum2;
+            string[] parts;
             string finalValue = "";
 
             if (allValue.Contains("."))
             {
-                sum2 = allValue.Split(new char[] { '.' });
+                parts = allValue.Split(new char[] { '.' });
             }
             else
             {
-                sum2 = new string[] { allValue, "" };
+                parts = new string[] { allValue, "" };
             }
 
             // The fourth AI digit is the number of decimals. The integer and decimal parts
@@ -969,128 +969,128 @@ namespace LabelExpert
             // not fit.
             if (deciPoint == "0")
             {
-                if (sum2[0].Length > 6) return "999999";
+                if (parts[0].Length > 6) return "999999";
                 else
                 {
-                    return getFilledString(6, sum2[0], true, '0');
+                    return getFilledString(6, parts[0], true, '0');
                 }
             }
             else if (deciPoint == "1")
             {
-                if (sum2[0].Length > 5) return "999999";
+                if (parts[0].Length > 5) return "999999";
                 else
                 {
-                    if (sum2[1].Length == 0) finalValue += "0";
-                    else finalValue += sum2[1].Substring(0, 1);
-                    return getFilledString(5, sum2[0], true, '0') + finalValue;
+                    if (parts[1].Length == 0) finalValue += "0";
+                    else finalValue += parts[1].Substring(0, 1);
+                    return getFilledString(5, parts[0], true, '0') + finalValue;
                 }
             }
             else if (deciPoint == "2")
             {
-                if (sum2[0].Length > 4) return "999999";
+                if (parts[0].Length > 4) return "999999";
                 else
                 {
-                    if (sum2[1].Length == 0) finalValue += "00";
-                    else if (sum2[1].Length < 2)
+                    if (parts[1].Length == 0) finalValue += "00";
+                    else if (parts[1].Length < 2)
                     {
-                        finalValue += getFilledString(2, sum2[1], false, '0');
+                        finalValue += getFilledString(2, parts[1], false, '0');
                     }
                     else
                     {
-                        finalValue += sum2[1].Substring(0, 2);
+                        finalValue += parts[1].Substring(0, 2);
                     }
-                    return getFilledString(4, sum2[0], true, '0') + finalValue;
+                    return getFilledString(4, parts[0], true, '0') + finalValue;
                 }
             }
             else if (deciPoint == "3")
             {
-                if (sum2[0].Length > 3) return "999999";
+                if (parts[0].Length > 3) return "999999";
                 else
                 {
-                    if (sum2[1].Length == 0) finalValue += "000";
-                    else if (sum2[1].Length < 3)
+                    if (parts[1].Length == 0) finalValue += "000";
+                    else if (parts[1].Length < 3)
                     {
-                        finalValue += getFilledString(3, sum2[1], false, '0');
+                        finalValue += getFilledString(3, parts[1], false, '0');
                     }
                     else
                     {
-                        finalValue += sum2[1].Substring(0, 3);
+                        finalValue += parts[1].Substring(0, 3);
                     }
-                    return getFilledString(3, sum2[0], true, '0') + finalValue;
+                    return getFilledString(3, parts[0], true, '0') + finalValue;
                 }
             }
             else if (deciPoint == "4")
             {
-                if (sum2[0].Length > 2) return "999999";
+                if (parts[0].Length > 2) return "999999";
                 else
                 {
-                    if (sum2[1].Length == 0) finalValue += "0000";
-                    else if (sum2[1].Length < 4)
+                    if (parts[1].Length == 0) finalValue += "0000";
+                    else if (parts[1].Length < 4)
                     {
-                        finalValue += getFilledString(4, sum2[1], false, '0');
+                        finalValue += getFilledString(4, parts[1], false, '0');
                     }
                     else
                     {
-                        finalValue = sum2[1].Substring(0, 4);
+                        finalValue = parts[1].Substring(0, 4);
                     }
-                    return getFilledString(2, sum2[0], true, '0') + finalValue;
+                    return getFilledString(2, parts[0], true, '0') + finalValue;
                 }
             }
             else if (deciPoint == "5")
             {
-                if (sum2[0].Length > 1) return "999999";
+                if (parts[0].Length > 1) return "999999";
                 else
                 {
-                    if (sum2[1].Length == 0) finalValue += "00000"; 
-                    else if (sum2[1].Length < 5)
+                    if (parts[1].Length == 0) finalValue += "00000"; 
+                    else if (parts[1].Length < 5)
                     {
-                        finalValue += getFilledString(5, sum2[1], false, '0');
+                        finalValue += getFilledString(5, parts[1], false, '0');
                     }
                     else
                     {
-                        finalValue += sum2[1].Substring(0, 5);
+                        finalValue += parts[1].Substring(0, 5);
                     }
-                    return getFilledString(1, sum2[0], true, '0') + finalValue;
+                    return getFilledString(1, parts[0], true, '0') + finalValue;
                 }
             }
             else if (deciPoint == "6")
             {
-                if (sum2[0].Length > 0) return "999999";
+                if (parts[0].Length > 0) return "999999";
                 else
                 {
-                    if (sum2[1].Length == 0) finalValue += "000000";
-                    else finalValue += getFilledString(6, sum2[1], false, '0');
-                    return getFilledString(0, sum2[0], true, '0') + finalValue;
+                    if (parts[1].Length == 0) finalValue += "000000";
+                    else finalValue += getFilledString(6, parts[1], false, '0');
+                    return getFilledString(0, parts[0], true, '0') + finalValue;
                 }
             }
             else if (deciPoint == "n")
             {
                 // More than six integer digits cannot fit, so the data AI uses 0 decimals and the
                 // value is capped.
-                if (sum2[0].Length > 6) //入参进位 自动降级
+                if (parts[0].Length > 6) //入参进位 自动降级
                 {
                     dataIdentifier = dataIdentifier.Replace('n', '0');
                     return "999999";
                 }
-                else if (sum2[0].Length == 6) //整数不进位 自动降级
+                else if (parts[0].Length == 6) //整数不进位 自动降级
                 {
                     dataIdentifier = dataIdentifier.Replace('n', '0');
-                    return sum2[0];
+                    return parts[0];
                 }
-                else if (sum2[1].Length >= 6 - sum2[0].Length) //增加小数位保留精度
+                else if (parts[1].Length >= 6 - parts[0].Length) //增加小数位保留精度
                 {
-                    string newPresion = (6 - sum2[0].Length).ToString(); //保留6位精度
+                    string newPresion = (6 - parts[0].Length).ToString(); //保留6位精度
                     dataIdentifier = dataIdentifier.Replace("n", newPresion);
-                    return sum2[0] + sum2[1].Substring(0, 6 - sum2[0].Length);
+                    return parts[0] + parts[1].Substring(0, 6 - parts[0].Length);
                 }
                 else //99.999 保留3位精度
                 {
                     // The decimal count written into the data AI is the number of decimals
                     // present. For example, "12.5" gives AI "3101" with value "00012" + "5" =
                     // "000125".
-                    string newPresion = sum2[1].Length.ToString();
+                    string newPresion = parts[1].Length.ToString();
                     dataIdentifier = dataIdentifier.Replace("n", newPresion);
-                    return getFilledString(6 - sum2[1].Length, sum2[0], true, '0') + sum2[1];
+                    return getFilledString(6 - parts[1].Length, parts[0], true, '0') + parts[1];
                 }
             }
             else

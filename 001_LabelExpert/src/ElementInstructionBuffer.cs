@@ -17,7 +17,7 @@ namespace LabelExpert
 
         // -- get set methods here
 
-        public string ELementValue
+        public string ElementValue
         {
             get
             {

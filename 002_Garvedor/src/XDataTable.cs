@@ -47,7 +47,7 @@ namespace Garvedor
                 strFieldName = table["name"].ToString();
                 column.ColumnName = strFieldName;
                 // dataType is compared in lower case, while columnType must match exactly.
-                dataType = table["dataType"].ToString().ToLower(); ;
+                dataType = table["dataType"].ToString().ToLower();
                 columnType = table["columnType"].ToString();
                 if (columnType.Equals("string"))
                 {
