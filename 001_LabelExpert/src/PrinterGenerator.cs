@@ -80,19 +80,19 @@ namespace LabelExpert
         /// <summary>
         /// Get real X,Y for a element being rotated
         /// </summary>
-        /// <param name="obj"></param>
+        /// <param name="element"></param>
         /// <returns></returns>
-        protected int[] getPosition(BaseElement obj)
+        protected int[] getPosition(BaseElement element)
         {
             // Location and Size are in millimetres; the result is in dots.
-            double left = obj.Location.X;
-            double top =  obj.Location.Y;
-            double myHeight =  obj.Size.Height;
-            double myWith =  obj.Size.Width;
-            int rotationDir =getRotationDIR(obj.Rotation);
+            double left = element.Location.X;
+            double top =  element.Location.Y;
+            double myHeight =  element.Size.Height;
+            double myWidth =  element.Size.Width;
+            int rotationDir =getRotationDIR(element.Rotation);
             //1mm = dpi / 25.4
 
-            double centerX = left + myWith / 2;
+            double centerX = left + myWidth / 2;
             double centerY = top + myHeight / 2;
 
             double myX = left;
@@ -104,17 +104,17 @@ namespace LabelExpert
             // = 40.
             if (rotationDir == 1)
             {//-90
-                myY = (myWith) / 2 + centerY;
+                myY = (myWidth) / 2 + centerY;
                 myX = centerX - myHeight / 2;
             }
             else if (rotationDir == 2)
             {//-180
                 myY = centerY + myHeight / 2;
-                myX = centerX + myWith / 2;
+                myX = centerX + myWidth / 2;
             }
             else if (rotationDir == 3)
             {//-270
-                myY = centerY - myWith / 2;
+                myY = centerY - myWidth / 2;
                 myX = centerX + myHeight / 2;
             }
             
