@@ -101,7 +101,7 @@ namespace Garvedor
                 // Records are separated by char 6. Record 0 is the status, and only "OK" counts as
                 // success.
                 arrRow = responseString.Split((char)6);
-                if (arrRow[0] == "OK")
+                if (arrRow[0] == GS.OK)
                 {
                     result = true;
                     for (i = 1; i < arrRow.Length; i++)
