@@ -478,12 +478,10 @@ namespace LabelExpert
                 // The bitmap is drawn at the printer resolution, one pixel per dot, so that the
                 // bars stay sharp. It is one pixel wider and taller so the first bar, drawn at x =
                 // 1, fits.
-                Bitmap bitmap = new Bitmap(t.Length * m_rate + 1, (int)((size.Height - fsize.Height) * m_dpi / g.DpiX) + 1);
-                if (this is Ean13Element)
-                {
-                    bitmap.Dispose();
-                    bitmap = new Bitmap(t.Length * m_rate + 1, (int)(size.Height * m_dpi / g.DpiX) + 1);
-                }
+                // The 13-digit layout's bars take the whole height, as its guard bars reach into the
+                // text band.
+                float barsHeight = this is Ean13Element ? size.Height : size.Height - fsize.Height;
+                Bitmap bitmap = new Bitmap(t.Length * m_rate + 1, (int)(barsHeight * m_dpi / g.DpiX) + 1);
                 // Records the actual bar height in millimetres, worked back from the bitmap height
                 // in dots.
                 m_barHeight = bitmap.Height / m_dpi * 25.4f;
